@@ -1,0 +1,73 @@
+using Project.App.Mobile.Types;
+using System;
+using System.Globalization;
+using Xamarin.Forms;
+
+namespace Project.App.Mobile.Pages.Member
+{
+    /// <summary>
+    /// Chooses its output by ConverterParameter; an unknown parameter returns the value unchanged,
+    /// and each case casts the value to int or the enum, so other types throw.
+    /// </summary>
+    public class MemberPageValueConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            string param = (string)parameter;
+
+            switch (param)
+            {
+                case "Menu1IsVisible":
+                    // Menu indexes are 0 and 1; any other index hides and greys both menus.
+                    return (int)value == 0;
+
+                case "Menu2IsVisible":
+                    return (int)value == 1;
+
+                case "Menu1Color":
+                    if ((int)value == 0)
+                        return Color.FromHex("#01dad1");
+                    else
+                        return Color.FromHex("#d7d7d7");
+
+                case "Menu2Color":
+                    if ((int)value == 1)
+                        return Color.FromHex("#01dad1");
+                    else
+                        return Color.FromHex("#d7d7d7");
+
+                case "IsVisibleNickname":
+                    var type = (AccountTypes)value;
+                    // Nickname and password visibility are opposite tests on the same account
+                    // type, so exactly one side shows.
+                    return type != AccountTypes.VelraZo;
+
+                case "IsVisibleNicknameRev":
+                    var type2 = (AccountTypes)value;
+                    return type2 == AccountTypes.VelraZo;
+
+                case "IsVisiblePassword":
+                    var type3 = (AccountTypes)value;
+                    return type3 == AccountTypes.VelraZo;
+
+                case "IsMale":
+                    var type4 = (GenderTypes)value;
+                    // Returns hex strings rather than Color values, unlike the menu cases.
+                    return type4 == GenderTypes.Male ? "#01dad1" : "#c4c9cd";
+
+                case "IsFemale":
+                    var type5 = (GenderTypes)value;
+                    return type5 == GenderTypes.Female ? "#01dad1" : "#c4c9cd";
+            }
+            return value;
+        }
+
+        /// <summary>
+        /// Passes values back untouched; the cases are not reversed.
+        /// </summary>
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return value;
+        }
+    }
+}

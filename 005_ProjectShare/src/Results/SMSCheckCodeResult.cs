@@ -1,0 +1,9 @@
+namespace Project.Share.Results
+{
+    /// <summary>
+    /// Verification outcome is carried only by the inherited Status and Message.
+    /// </summary>
+    public class SMSCheckCodeResult : DefaultResult
+    {
+    }
+}
