@@ -1,0 +1,34 @@
+// Stand-in for Java.IO.File: a path on the device's disk.
+using System;
+
+namespace Java.IO
+{
+    public class File : Java.Lang.Object
+    {
+        public string AbsolutePath { get; }
+
+        public File(string path) { AbsolutePath = System.IO.Path.GetFullPath(path); }
+        public File(File dir, string name) : this(System.IO.Path.Combine(dir.AbsolutePath, name)) { }
+
+        public bool Exists() => System.IO.File.Exists(AbsolutePath) || System.IO.Directory.Exists(AbsolutePath);
+        public bool Mkdirs() { System.IO.Directory.CreateDirectory(AbsolutePath); return true; }
+
+        public bool Delete()
+        {
+            if (!System.IO.File.Exists(AbsolutePath)) return false;
+            System.IO.File.Delete(AbsolutePath);
+            return true;
+        }
+
+        public static File CreateTempFile(string prefix, string suffix, File directory)
+        {
+            var dir = directory?.AbsolutePath ?? System.IO.Path.GetTempPath();
+            System.IO.Directory.CreateDirectory(dir);
+            var path = System.IO.Path.Combine(dir, prefix + Guid.NewGuid().ToString("N").Substring(0, 12) + (suffix ?? ".tmp"));
+            System.IO.File.WriteAllBytes(path, new byte[0]);
+            return new File(path);
+        }
+
+        public override string ToString() => AbsolutePath;
+    }
+}
