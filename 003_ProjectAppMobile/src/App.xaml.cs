@@ -3,6 +3,8 @@ using Xamarin.Forms.Xaml;
 using Project.App.Mobile.Pages.Intro;
 using Project.App.Mobile.Interfaces;
 
+[assembly: XamlCompilation(XamlCompilationOptions.Compile)]
+
 namespace Project.App.Mobile {
 	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class App : Application {

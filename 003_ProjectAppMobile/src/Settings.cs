@@ -3,9 +3,10 @@ using Xamarin.Essentials;
 
 namespace Project.App.Mobile {
 	public class Settings {
-		public const string ApiServerUrl = "https://app-server.example";
+		public static string ApiServerUrl => Environment.GetEnvironmentVariable("API_SERVER_URL") ?? "https://app-server.example";
 		public const string ObnenixRestApiKey = "YOUR_OBNENIX_REST_API_KEY";
 		public const string ObnenixRedirectUrl = "https://app-server.example/oauth/obnenix";
+		public static string ObnenixAuthServerUrl => Environment.GetEnvironmentVariable("OBNENIX_AUTH_URL") ?? "https://auth.obnenix.example";
 		public const string FacebookAppId = "YOUR_FACEBOOK_APP_ID";
 		public const string FacebookRedirectUrl = "https://app-server.example/oauth/facebook";
 		public const string AuthRedirectHost = "app-server.example";

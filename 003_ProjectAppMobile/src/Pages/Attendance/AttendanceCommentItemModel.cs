@@ -1,4 +1,3 @@
-using Project.App.Mobile.Pages.Common;
 using System;
 using Xamarin.Forms;
 

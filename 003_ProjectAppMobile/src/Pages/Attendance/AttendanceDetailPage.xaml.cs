@@ -77,8 +77,8 @@ namespace Project.App.Mobile.Pages.Attendance
             {
                 LaunchMode = BrowserLaunchMode.SystemPreferred,
                 TitleMode = BrowserTitleMode.Hide,
-                PreferredToolbarColor = ((Color)App.Instance.Resources["ColorPrimary"]).ToSystemColor(),
-                PreferredControlColor = ((Color)App.Instance.Resources["ColorPrimary"]).ToSystemColor()
+                PreferredToolbarColor = (System.Drawing.Color)(Color)App.Instance.Resources["ColorPrimary"],
+                PreferredControlColor = (System.Drawing.Color)(Color)App.Instance.Resources["ColorPrimary"]
             });
         }
 

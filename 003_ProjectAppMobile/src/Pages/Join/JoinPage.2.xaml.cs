@@ -7,9 +7,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 
-using Project.Share.Objects;
 using Project.Share.Models;
-using Project.Share.Defines;
 
 using Project.App.Mobile.Extensions;
 using Project.App.Mobile.Views;
@@ -19,6 +17,10 @@ namespace Project.App.Mobile.Pages.Join
 {
     public partial class JoinPage : BasePage
     {
+        private JoinPage page;
+        private LoadingIndicator ctr_Indicator;
+        private JoinPagePopupView ctr_joinPopupView;
+
         /// <summary>
         /// Builds the page in code; overlays are added last so they draw above the header, tabs,
         /// form and submit button.

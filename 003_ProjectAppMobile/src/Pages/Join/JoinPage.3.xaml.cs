@@ -1,4 +1,3 @@
-using Project.Core;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 

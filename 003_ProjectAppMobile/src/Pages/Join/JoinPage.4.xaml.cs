@@ -1,9 +1,5 @@
 using Project.App.Mobile.Apis;
-using Project.App.Mobile.Datas;
 using Project.App.Mobile.Extensions;
-using Project.App.Mobile.Pages.Base;
-using Project.App.Mobile.Resx;
-using Project.App.Mobile.Styles;
 using Rg.Plugins.Popup.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

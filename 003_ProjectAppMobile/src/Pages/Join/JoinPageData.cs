@@ -1,5 +1,4 @@
 using Project.App.Mobile.Types;
-using Project.Share.Model;
 using System.Collections.ObjectModel;
 using Xamarin.Forms;
 

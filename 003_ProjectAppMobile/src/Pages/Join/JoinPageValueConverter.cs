@@ -42,16 +42,16 @@ namespace Project.App.Mobile.Pages.Join
 					return Color.FromHex("#d7d7d7");
 				// IsVisibleNicknameRev and IsVisiblePassword are the exact inverse of this case.
 				case "IsVisibleNickname":
-					if ((AccountTypes)value == AccountTypes.VelraZo)
+					if ((AccountTypes)value == AccountTypes.TicketWings)
 						return false;
 					return true;
 				case "IsVisibleNicknameRev":
 
-					if ((AccountTypes)value == AccountTypes.VelraZo)
+					if ((AccountTypes)value == AccountTypes.TicketWings)
 						return true;
 					return false;
 				case "IsVisiblePassword":
-					if ((AccountTypes)value == AccountTypes.VelraZo)
+					if ((AccountTypes)value == AccountTypes.TicketWings)
 						return true;
 					return false;
 				case "IsMale":

@@ -3,15 +3,10 @@ using Xamarin.Essentials;
 using FFImageLoading.Forms;
 using FFImageLoading.Transformations;
 
-using Project.Share.Libraries;
 using Project.Share.Models;
 
 using Project.App.Mobile.Models;
-using Project.App.Mobile.Services;
 using Project.App.Mobile.Views;
-using SPage = Project.App.Mobile.Pages.SignIn.SignInPage;
-using Project.App.Mobile.Assets.Cells;
-using Project.App.Mobile.Assets.Pages;
 
 namespace Project.App.Mobile.Pages.Main
 {
@@ -19,6 +14,9 @@ namespace Project.App.Mobile.Pages.Main
     {
         private sealed partial class fn
         {
+            internal object[] parentValues;
+            internal MainPage root;
+
             /// <summary>
             /// Builds one list row per call, so each row gets its own handlers and views; rows are
             /// recycled by the list and their labels fill in through bindings on the row's item.

@@ -1,6 +1,4 @@
-using Project.App.Mobile.Enums;
 using Project.App.Mobile.Models;
-using Project.App.Mobile.Pages.Dialogs;
 using Project.App.Mobile.Pages.TicketDetail;
 using System;
 using Xamarin.Essentials;
@@ -39,6 +37,11 @@ namespace Project.App.Mobile.Pages.Main
                 await Navigation.PushAsync(ticketDetailPage);
             }
             ctr_LoadingIndicator.Hide();
+        }
+
+        private void CarouselAdvertisement_Tapped(Advertisement data)
+        {
+            OpenAdvertisement(data);
         }
     }
 }

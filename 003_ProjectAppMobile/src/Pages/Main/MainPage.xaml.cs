@@ -7,6 +7,7 @@ using Xamarin.Forms.Xaml;
 
 namespace Project.App.Mobile.Pages.Main
 {
+    using Apis;
     using Models;
     using System.Diagnostics;
     using Types;
@@ -36,6 +37,11 @@ namespace Project.App.Mobile.Pages.Main
             this.LockData = new Object();
 
             InitializeComponent();
+
+            // [설명] 티켓 행과 광고 배너 템플릿은 코드로 만듭니다 (MainPage.2.xaml.cs).
+            var selector = (MainPageTemplateSelector)this.Resources["selector"];
+            selector.ItemTemplate = new DataTemplate(new fn { root = this }.LoadDataTemplate);
+            this.ctr_ListView.HeaderTemplate = selector.ADTemplate = new DataTemplate(new CarouselAdvertisementTemplate { root = this }.LoadDataTemplate);
 
             this.BindingContext = this.PageData = new MainPageData();
             this.ctr_ActionBar.BindingContext = App.AppData;
@@ -461,7 +467,7 @@ namespace Project.App.Mobile.Pages.Main
                 this.HideLeftMenu();
                 this.ctr_LoadingIndicator.Show();
 
-                var _page = new Member.MemberPage();
+                var _page = new Pages.Member.MemberPage();
 
                 await _page.Init();
 

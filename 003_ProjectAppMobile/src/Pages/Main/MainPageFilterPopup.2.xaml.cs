@@ -5,16 +5,11 @@ using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Extensions;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Essentials;
-using Project.Share.Util;
 
-using Project.Share.Models.SearchParameter;
 using SkiaSharp;
 using FFImageLoading.Transformations;
 using Project.Share.Models;
-using Project.Share.ApiCommunication;
-using Project.Share.Models.Custom;
 using System.Threading.Tasks;
-using Project.App.Mobile.CommonClass;
 using System.Runtime.CompilerServices;
 
 namespace Project.App.Mobile.Pages.Main
@@ -27,11 +22,6 @@ namespace Project.App.Mobile.Pages.Main
         /// </summary>
         DatePicker ctr_StartDatePicker;
         DatePicker ctr_EndDatePicker;
-
-        public MainPageFilterPopup()
-        {
-            InitializeComponent();
-        }
 
         void InitializeComponent()
         {
@@ -172,166 +162,6 @@ namespace Project.App.Mobile.Pages.Main
             button.SetBinding(Button.TextColorProperty, new Binding(selectPath, converter: converter, converterParameter: textColorParameter));
             button.Clicked += tapped;
             return button;
-        }
-
-        void Date00_Tapped(object sender, System.EventArgs e)
-        {
-            // Value 0 is the "all" preset even though its button is laid out last; 1 to 3 follow
-            // the button order today, this week, next week.
-            ViewModel.SelectDate = 0;
-        }
-         void Date01_Tapped(object sender, System.EventArgs e)
-        {
-            ViewModel.SelectDate = 1;
-        }
-         void Date02_Tapped(object sender, System.EventArgs e)
-        {
-            ViewModel.SelectDate = 2;
-        }
-         void Date03_Tapped(object sender, System.EventArgs e)
-        {
-            ViewModel.SelectDate = 3;
-        }
-
-        void AreaButton00_Tapped(object sender, EventArgs e)
-        {
-            // Area values equal the index in areaNames, so 0 means all regions and 17 is the last
-            // entry. The names array, the handler array and these values must stay in the same
-            // order.
-            ViewModel.SelectArea = 00;
-        }
-        void AreaButton01_Tapped(object sender, EventArgs e)
-        {
-            ViewModel.SelectArea = 01;
-        }
-        void AreaButton02_Tapped(object sender, EventArgs e)
-        {
-            ViewModel.SelectArea = 02;
-        }
-        void AreaButton03_Tapped(object sender, EventArgs e)
-        {
-            ViewModel.SelectArea = 03;
-        }
-        void AreaButton04_Tapped(object sender, EventArgs e)
-        {
-            ViewModel.SelectArea = 04;
-        }
-        void AreaButton05_Tapped(object sender, EventArgs e)
-        {
-            ViewModel.SelectArea = 05;
-        }
-        void AreaButton06_Tapped(object sender, EventArgs e)
-        {
-            ViewModel.SelectArea = 06;
-        }
-        void AreaButton07_Tapped(object sender, EventArgs e)
-        {
-            ViewModel.SelectArea = 07;
-        }
-        void AreaButton08_Tapped(object sender, EventArgs e)
-        {
-            ViewModel.SelectArea = 08;
-        }
-        void AreaButton09_Tapped(object sender, EventArgs e)
-        {
-            ViewModel.SelectArea = 09;
-        }
-        void AreaButton10_Tapped(object sender, EventArgs e)
-        {
-            ViewModel.SelectArea = 10;
-        }
-        void AreaButton11_Tapped(object sender, EventArgs e)
-        {
-            ViewModel.SelectArea = 11;
-        }
-        void AreaButton12_Tapped(object sender, EventArgs e)
-        {
-            ViewModel.SelectArea = 12;
-        }
-        void AreaButton13_Tapped(object sender, EventArgs e)
-        {
-            ViewModel.SelectArea = 13;
-        }
-        void AreaButton14_Tapped(object sender, EventArgs e)
-        {
-            ViewModel.SelectArea = 14;
-        }
-        void AreaButton15_Tapped(object sender, EventArgs e)
-        {
-            ViewModel.SelectArea = 15;
-        }
-        void AreaButton16_Tapped(object sender, EventArgs e)
-        {
-            ViewModel.SelectArea = 16;
-        }
-        void AreaButton17_Tapped(object sender, EventArgs e)
-        {
-            ViewModel.SelectArea = 17;
-        }
-        void Search_Tapped(object sender, EventArgs e)
-        {
-            // PopAsync is not awaited, so the handler returns before the pop-up has closed. Search
-            // and Close only dismiss the pop-up; the selection already lives in the bound
-            // properties.
-            PopupNavigation.Instance.PopAsync();
-        }
-        
-        void Close_Tapped(object sender, EventArgs e)
-        {
-            PopupNavigation.Instance.PopAsync();
-        }
-
-        void StartDate_Tapped(object sender, System.EventArgs e)
-        {
-            // Seed the picker with the current value so its dialog opens on the chosen start date
-            // rather than the picker's default.
-            ctr_StartDatePicker.Date = ViewModel.StartDate;
-            ctr_StartDatePicker.Focus();
-            if (Device.RuntimePlatform == Device.Android)
-            {
-                // On Android the picker is opened again after a 200 ms delay. Task.Run leaves the
-                // UI thread, so Focus and IsVisible must be marshalled back through
-                // BeginInvokeOnMainThread.
-                Task.Run(async () =>
-                {
-                    await Task.Delay(200);
-                    Device.BeginInvokeOnMainThread(() =>
-                    {
-                        ctr_StartDatePicker.Focus();
-                        ctr_StartDatePicker.IsVisible = true;
-                    });
-                });
-            }
-            else
-            {
-                ctr_StartDatePicker.Focus();
-                ctr_StartDatePicker.IsVisible = true;
-            }
-        }
-                
-        void EndDate_Tapped(object sender, System.EventArgs e)
-        {
-            // Seed with the current end date before the dialog opens.
-            ctr_EndDatePicker.Date = ViewModel.EndDate;
-            if (Device.RuntimePlatform == Device.Android)
-            {
-                // Same Android delay-and-marshal path as the start picker; both pickers must be
-                // touched only on the main thread.
-                Task.Run(async () =>
-                {
-                    await Task.Delay(200);
-                    Device.BeginInvokeOnMainThread(() =>
-                    {
-                        ctr_EndDatePicker.Focus();
-                        ctr_EndDatePicker.IsVisible = true;
-                    });
-                });
-            }
-            else
-            {
-                ctr_EndDatePicker.Focus();
-                ctr_EndDatePicker.IsVisible = true;
-            }
         }
     }
 }

@@ -1,5 +1,4 @@
 using Project.App.Mobile.Apis;
-using Project.App.Mobile.InAppBillingAssist;
 using Project.App.Mobile.Models;
 using Rg.Plugins.Popup.Extensions;
 using System;

@@ -40,15 +40,15 @@ namespace Project.App.Mobile.Pages.Member
                     var type = (AccountTypes)value;
                     // Nickname and password visibility are opposite tests on the same account
                     // type, so exactly one side shows.
-                    return type != AccountTypes.VelraZo;
+                    return type != AccountTypes.TicketWings;
 
                 case "IsVisibleNicknameRev":
                     var type2 = (AccountTypes)value;
-                    return type2 == AccountTypes.VelraZo;
+                    return type2 == AccountTypes.TicketWings;
 
                 case "IsVisiblePassword":
                     var type3 = (AccountTypes)value;
-                    return type3 == AccountTypes.VelraZo;
+                    return type3 == AccountTypes.TicketWings;
 
                 case "IsMale":
                     var type4 = (GenderTypes)value;

@@ -1,6 +1,5 @@
 using System.Collections.ObjectModel;
 using Project.App.Mobile.Models;
-using Project.App.Mobile.Pages.WorkBook;
 using Xamarin.Forms;
 
 namespace Project.App.Mobile.Pages.NoticeList

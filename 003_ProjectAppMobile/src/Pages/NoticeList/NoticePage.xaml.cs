@@ -1,6 +1,4 @@
 using Newtonsoft.Json;
-using Project.App.Mobile.Common;
-using Project.App.Mobile.Components;
 using Project.App.Mobile.Handlers;
 using Project.App.Mobile.Models;
 using Project.App.Mobile.Pages.NoticeDetail;

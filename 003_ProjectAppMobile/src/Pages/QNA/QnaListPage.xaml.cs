@@ -13,6 +13,8 @@ namespace Project.App.Mobile.Pages.QNA
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class QnaListPage : BasePage, Xamarin.Forms.IReloadable
     {
+        private bool iif_Inited = false;
+
         public QnaListPage()
         {
             InitializeComponent();

@@ -8,6 +8,8 @@ namespace Project.App.Mobile.Pages.QNA
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class QnaViewPage : BasePage, Xamarin.Forms.IReloadable
     {
+        private bool iif_Inited = false;
+
         /// <summary>
         /// The fields are copied once into PageData, so later changes to the passed item are not
         /// reflected on this page.

@@ -8,7 +8,6 @@ using Xamarin.Forms;
 using FFImageLoading.Forms;
 
 using Project.App.Mobile.Handlers;
-using Project.App.Mobile.Enums;
 
 namespace Project.App.Mobile.Pages.Roulette
 {

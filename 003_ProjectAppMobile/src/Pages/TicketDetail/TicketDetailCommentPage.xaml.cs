@@ -184,7 +184,7 @@ namespace Project.App.Mobile.Pages.TicketDetail
                 await Task.Delay(100);
 
                 // Cancelling returns early, and the finally block still hides the indicator.
-                if (!await ConfirmDialog.Show(title: "경고", message: "컨텐츠 삭제시 복구할 수 없습니다.\n해당 컨텐츠를 삭제하시겠습니까?", okMessage: "삭제", cancelMessage: "취소"))
+                if (!await ConfirmDialog.Show(title: "경고", message: "컨텐츠 삭제시 복구할 수 없습니다.\n해당 컨텐츠를 삭제하시겠습니까?", accept: "삭제", cancel: "취소"))
                     return;
 
                 var itemData = (sender as View)?.BindingContext as TicketComment;

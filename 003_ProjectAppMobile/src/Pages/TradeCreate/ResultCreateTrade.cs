@@ -3,7 +3,6 @@ using Xamarin.Forms;
 using Xamarin.Essentials;
 
 using Project.Share;
-using Project.App.Mobile.SharedModels.Eneity;
 
 namespace Project.App.Mobile.Pages.TradeCreate
 {

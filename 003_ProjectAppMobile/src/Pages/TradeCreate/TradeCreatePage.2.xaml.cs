@@ -1,11 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Globalization;
-using Project.App.Mobile.Resources.Strings;
-using Project.App.Mobile.Services;
-using Project.App.Mobile.Services.RequestOption;
 using Project.App.Mobile.Types;
-using Project.App.Mobile.UI;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,12 +1,8 @@
 using Xamarin.Forms;
 using Project.Share;
-using Project.App.Mobile.Api;
 using Project.App.Mobile.Models;
 using Project.App.Mobile.Types;
-using Project.App.Mobile.Store;
-using Project.App.Mobile.Tools;
 using Xamarin.Essentials;
-using Project.App.Mobile.Pages.PopupPage;
 
 namespace Project.App.Mobile.Pages.TradeDetail
 {

@@ -5,7 +5,6 @@ using Xamarin.Forms;
 using PanCardView;
 using Project.App.Mobile.Models;
 using Project.App.Mobile.Types;
-using Project.App.Mobile.CustomControls;
 
 namespace Project.App.Mobile.Pages.TradeDetail
 {
