@@ -1,6 +1,7 @@
 // Stand-in for Android's Activity: the device (stubs/Device) starts it through Launch and forwards
 // results and the back button to it; requests for another activity are answered at the device.
 using System;
+using System.Threading.Tasks;
 using Android.Content;
 using Android.Content.PM;
 using Android.OS;
@@ -22,6 +23,45 @@ namespace Android.App
         protected virtual void OnActivityResult(int requestCode, [Android.Runtime.GeneratedEnum] Result resultCode, Intent data) { }
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, [Android.Runtime.GeneratedEnum] Permission[] grantResults) { }
         public virtual void OnBackPressed() => Finish();
+
+        public FragmentManager FragmentManager { get; } = new FragmentManager();
+
+        /// <summary>
+        /// The camera (ACTION_IMAGE_CAPTURE, asks "photo-camera") and the content picker (a chooser of
+        /// ACTION_GET_CONTENT, asks "photo-gallery") are answered at the device with a file path; an
+        /// empty answer or a missing file cancels. Any other activity is not present: Canceled.
+        /// </summary>
+        public virtual void StartActivityForResult(Intent intent, int requestCode)
+        {
+            var target = intent.Action == Intent.ActionChooser ? intent.GetExtra(Intent.ExtraIntent) as Intent : intent;
+            Task<string> answer;
+            if (target?.Action == Android.Provider.MediaStore.ActionImageCapture)
+                answer = DeviceBus.Ask("photo-camera", "카메라 사진 (파일 경로)");
+            else if (target?.Action == Intent.ActionGetContent)
+                answer = DeviceBus.Ask("photo-gallery", "갤러리 사진 (파일 경로)");
+            else
+            {
+                DeliverActivityResult(requestCode, Result.Canceled, null);
+                return;
+            }
+            answer.ContinueWith(t =>
+            {
+                var path = t.IsCompletedSuccessfully ? t.Result?.Trim() : null;
+                if (string.IsNullOrEmpty(path) || !System.IO.File.Exists(path))
+                {
+                    DeliverActivityResult(requestCode, Result.Canceled, null);
+                    return;
+                }
+                if (target.GetExtra(Android.Provider.MediaStore.ExtraOutput) is Android.Net.Uri output)
+                {
+                    // The camera writes its photo into the file the caller named.
+                    System.IO.File.Copy(path, output.LocalPath, true);
+                    DeliverActivityResult(requestCode, Result.Ok, null);
+                }
+                else
+                    DeliverActivityResult(requestCode, Result.Ok, new Intent { Data = Android.Net.Uri.FromFile(new Java.IO.File(path)) });
+            });
+        }
 
         public virtual void Finish()
         {

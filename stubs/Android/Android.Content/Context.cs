@@ -30,7 +30,7 @@ namespace Android.Content
     /// <summary>Opens what a content Uri points at; here every Uri is a file.</summary>
     public class ContentResolver : Java.Lang.Object
     {
-        public System.IO.Stream OpenInputStream(Android.Net.Uri uri) => System.IO.File.OpenRead(uri.Path);
+        public System.IO.Stream OpenInputStream(Android.Net.Uri uri) => System.IO.File.OpenRead(uri.LocalPath ?? throw new Java.IO.FileNotFoundException(uri.ToString()));
     }
 
     public class ComponentName : Java.Lang.Object

@@ -8,7 +8,7 @@ namespace Android.Content
     [Flags]
     public enum ActivityFlags { ClearTop = 0x4000000, NewTask = 0x10000000, SingleTop = 0x20000000 }
 
-    public class Intent : Java.Lang.Object
+    public class Intent : Java.Lang.Object, Android.OS.IParcelable
     {
         public const string ActionGetContent = "android.intent.action.GET_CONTENT";
         public const string ActionChooser = "android.intent.action.CHOOSER";
@@ -41,7 +41,5 @@ namespace Android.Content
 
         public static Intent CreateChooser(Intent target, string title) =>
             new Intent(ActionChooser).PutExtra(ExtraIntent, target).PutExtra(ExtraTitle, title);
-
-        Intent PutExtra(string name, Intent value) { extras[name] = value; return this; }
     }
 }

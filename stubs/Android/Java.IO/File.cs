@@ -32,3 +32,11 @@ namespace Java.IO
         public override string ToString() => AbsolutePath;
     }
 }
+
+namespace Java.IO
+{
+    public class FileNotFoundException : Java.Lang.Exception
+    {
+        public FileNotFoundException(string message) : base(message) { }
+    }
+}

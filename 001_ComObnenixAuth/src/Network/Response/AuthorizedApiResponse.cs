@@ -46,7 +46,7 @@ namespace Com.Obnenix.Auth.Network.Response
         }
 
         [Register(".ctor", "()V", "")]
-        public AuthorizedApiResponse()
+        public unsafe AuthorizedApiResponse()
             : base(IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
         {
             if (Handle != IntPtr.Zero)

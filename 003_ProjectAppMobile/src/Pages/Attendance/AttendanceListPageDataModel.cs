@@ -19,8 +19,9 @@ namespace Project.App.Mobile.Pages.Attendance
             nameof(Items),
             typeof(ObservableCollection<AttendanceItemModel>),
             typeof(AttendanceListPageDataModel),
-            new ObservableCollection<AttendanceItemModel>(),
-            BindingMode.TwoWay);
+            null,
+            BindingMode.TwoWay,
+            defaultValueCreator: _ => new ObservableCollection<AttendanceItemModel>());
 
 
         public bool HasMore

@@ -45,6 +45,7 @@ namespace Project.App.Mobile.Pages.Main
 
             this.BindingContext = this.PageData = new MainPageData();
             this.ctr_ActionBar.BindingContext = App.AppData;
+            Settings.OnNewPushToken += Settings_OnNewPushToken;
         }
 
         /// <summary>초기화</summary>
@@ -249,9 +250,7 @@ namespace Project.App.Mobile.Pages.Main
         {
             if (await this.DisplayAlert("알림", "앱을 종료하시겠습니까?", "종료", "취소"))
             {
-                System.Diagnostics.Process
-                    .GetCurrentProcess()
-                    .CloseMainWindow();
+                App.DeviceHandler.FinishApp();
             }
         }
 
@@ -670,6 +669,7 @@ namespace Project.App.Mobile.Pages.Main
         /// <summary>구매내역</summary>
         private async void LeftMenu_Purchase_Tapped(object sender, EventArgs e)
         {
+            this.HideLeftMenu();
             this.ctr_LoadingIndicator.Show();
             try
             {

@@ -178,6 +178,7 @@ namespace Project.App.Mobile.Pages.MyTicket
 
         void Apply_Tapped(object sender, EventArgs e)
         {
+            Apply?.Invoke(this, EventArgs.Empty);
         }
 
         async void ShareButton_Tapped(object sender, EventArgs e)

@@ -111,6 +111,7 @@ namespace Project.App.Mobile.Pages.QNA
         /// </summary>
         protected override void OnAppearing()
         {
+            base.OnAppearing();
             if (iif_Inited == false)
             {
                 iif_Inited = true;

@@ -60,6 +60,7 @@ namespace Project.App.Mobile.Pages.QNA
         #endregion
         protected override void OnAppearing()
         {
+            base.OnAppearing();
             // Only sets the flag; unlike the list page, nothing is loaded here because all data
             // arrives through the constructor.
             if (iif_Inited == false)

@@ -129,8 +129,9 @@ namespace Project.App.Mobile.Pages.TicketDetail
                         if (video.ToLower().StartsWith("http", StringComparison.CurrentCulture))
                         {
                             // Takes the text after "v=" up to the next & or newline. For example,
-                            // "...watch?v=abc&t=5" gives "abc".
-                            return Regex.Match(video, @"v=[^&\n]+")?.Value?.Substring(2);
+                            // "...watch?v=abc&t=5" gives "abc"; a link with no "v=" gives null.
+                            var match = Regex.Match(video, @"v=[^&\n]+");
+                            return match.Success ? match.Value.Substring(2) : null;
                         }
                         else
                         {

@@ -71,7 +71,7 @@ namespace Project.App.Mobile.Pages.TradeList
                 {
                     ApiKey = Settings.ApiKey,
                     TradeType = PageData.TradeType,
-                    Skip = PageData.Trades.Count,
+                    Skip = PageData.Trades.Count(x => x.TradeListItemType == TradeListItemType.Content),
                 });
 
                 if (result.Status)
@@ -204,7 +204,11 @@ namespace Project.App.Mobile.Pages.TradeList
                 await Task.Delay(100);
 
                 var page = new TradeDetailPage();
-                var item = e.Item as Trade;
+                // An advert row opens through its own tap gesture.
+                if (!(e.Item is Trade item))
+                {
+                    return;
+                }
 
                 // The detail page is pushed only when its Init reports success.
                 if (await page.Init(item.Id))

@@ -1,0 +1,72 @@
+// Stand-in for the rest of Android.App the head uses: fragments, services and their manifest
+// attributes, pending intents and notifications.
+using System;
+using System.Collections.Generic;
+using Android.Content;
+
+namespace Android.App
+{
+    public class Fragment : Java.Lang.Object { }
+
+    public class FragmentManager : Java.Lang.Object
+    {
+        /// <summary>The fragments added so far: (container view id, fragment, tag).</summary>
+        public List<(int ContainerId, Fragment Fragment, string Tag)> Added { get; } = new List<(int, Fragment, string)>();
+
+        public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
+    }
+
+    public class FragmentTransaction : Java.Lang.Object
+    {
+        readonly FragmentManager manager;
+        readonly List<(int, Fragment, string)> pending = new List<(int, Fragment, string)>();
+
+        internal FragmentTransaction(FragmentManager manager) { this.manager = manager; }
+
+        public FragmentTransaction Add(int containerViewId, Fragment fragment, string tag) { pending.Add((containerViewId, fragment, tag)); return this; }
+        public int Commit() { manager.Added.AddRange(pending); return manager.Added.Count; }
+    }
+
+    public class Service : Context { }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class ServiceAttribute : Attribute
+    {
+        public bool Exported { get; set; }
+        public string Name { get; set; }
+    }
+
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class IntentFilterAttribute : Attribute
+    {
+        public string[] Actions { get; }
+        public IntentFilterAttribute(string[] actions) { Actions = actions; }
+    }
+
+    [Flags]
+    public enum PendingIntentFlags { OneShot = 0x40000000, UpdateCurrent = 0x8000000, Immutable = 0x4000000 }
+
+    public sealed class PendingIntent : Java.Lang.Object
+    {
+        public Intent Intent { get; }
+        public int RequestCode { get; }
+
+        PendingIntent(int requestCode, Intent intent) { RequestCode = requestCode; Intent = intent; }
+
+        public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent(requestCode, intent);
+    }
+
+    /// <summary>A built notification (NotificationCompat.Builder fills it).</summary>
+    public class Notification : Java.Lang.Object
+    {
+        public string ChannelId { get; internal set; }
+        public string Title { get; internal set; }
+        public string Text { get; internal set; }
+        public int SmallIcon { get; internal set; }
+        public bool AutoCancel { get; internal set; }
+        public Android.Net.Uri Sound { get; internal set; }
+        public long[] Vibrate { get; internal set; }
+        public Android.Graphics.Bitmap LargeIcon { get; internal set; }
+        public PendingIntent ContentIntent { get; internal set; }
+    }
+}
