@@ -958,6 +958,19 @@ namespace Project.App.Mobile.Droid {
                     16842995};
         }
         
+        public partial class String {
+            
+            // aapt resource value: 0x7f0e0027
+            public const int notification_channel_id = 2131623975;
+            
+            static String() {
+                global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+            }
+            
+            private String() {
+            }
+        }
+        
         public class Xml {
             
             // aapt resource value: 0x7f110000

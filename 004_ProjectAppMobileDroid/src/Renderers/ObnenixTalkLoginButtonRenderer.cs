@@ -1,5 +1,5 @@
 using Android.Content;
-using Project.App.Mobile.Controls;
+using Project.App.Mobile.Views;
 using Project.App.Mobile.Droid.Renderers;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
