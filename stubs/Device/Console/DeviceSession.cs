@@ -204,6 +204,8 @@ namespace StandIn.Device
         {
             if (activity != Activity) return;
             Finished = true;
+            // The app's popups close with it (the popup stack outlives one session in a test run).
+            foreach (var popup in PopupNavigation.Instance.PopupStack) PopupNavigation.Instance.RemovePageAsync(popup);
             Add("finished: the app has ended");
         }
 
@@ -356,6 +358,11 @@ namespace StandIn.Device
             {
                 case Label label:
                     Leaf(w, indent, label, LabelText(label), tapped);
+                    foreach (var span in label.FormattedText?.Spans ?? Enumerable.Empty<Span>())
+                    {
+                        var spanTap = span.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault();
+                        if (spanTap != null) Leaf(w, indent + 1, label, "span \"" + span.Text + "\"", () => spanTap.SendTapped(label), span.Text);
+                    }
                     return;
                 case Button button:
                     Leaf(w, indent, button, "button \"" + button.Text + "\"" + disabled, button.SendClicked, button.Text);
