@@ -1,5 +1,6 @@
 // Stand-in for Firebase instance id and messaging. The token is made once and kept in a file under
-// the device's data folder. The device delivers a push through FirebaseMessagingService.Deliver.
+// the device's data folder. The device delivers a push through FirebaseMessagingService.Deliver,
+// and a new token through DeliverNewToken.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -28,7 +29,7 @@ namespace Firebase.Iid
                 var file = Path.Combine(DeviceBus.DataDir, "push-token.txt");
                 if (!File.Exists(file)) File.WriteAllText(file, Guid.NewGuid().ToString("N") + Guid.NewGuid().ToString("N"));
                 var token = File.ReadAllText(file).Trim();
-                source.SetResult(new InstanceIdResult { Id = token.Substring(0, 11), Token = token });
+                source.SetResult(new InstanceIdResult { Id = token.Substring(0, Math.Min(11, token.Length)), Token = token });
             });
             return source.Task;
         }
@@ -60,7 +61,21 @@ namespace Firebase.Messaging
         /// subclass in the loaded assemblies), on a worker thread as the messaging service runs.
         /// Returns the task of the delivery; false when the app has no messaging service.
         /// </summary>
-        public static System.Threading.Tasks.Task<bool> Deliver(IDictionary<string, string> data)
+        public static System.Threading.Tasks.Task<bool> Deliver(IDictionary<string, string> data) =>
+            Run(service => service.OnMessageReceived(new RemoteMessage(data)));
+
+        /// <summary>
+        /// Device side: the device's token changes (to the one given, else a fresh one); GetInstanceId
+        /// answers it from now on, and the app's messaging service gets it through OnNewToken.
+        /// </summary>
+        public static System.Threading.Tasks.Task<bool> DeliverNewToken(string token = null)
+        {
+            token ??= Guid.NewGuid().ToString("N") + Guid.NewGuid().ToString("N");
+            File.WriteAllText(Path.Combine(DeviceBus.DataDir, "push-token.txt"), token);
+            return Run(service => service.OnNewToken(token));
+        }
+
+        static System.Threading.Tasks.Task<bool> Run(Action<FirebaseMessagingService> handle)
         {
             var type = AppDomain.CurrentDomain.GetAssemblies()
                 .SelectMany(a => { try { return a.GetTypes(); } catch { return new Type[0]; } })
@@ -68,7 +83,7 @@ namespace Firebase.Messaging
             if (type == null) return System.Threading.Tasks.Task.FromResult(false);
             return System.Threading.Tasks.Task.Run(() =>
             {
-                ((FirebaseMessagingService)Activator.CreateInstance(type)).OnMessageReceived(new RemoteMessage(data));
+                handle((FirebaseMessagingService)Activator.CreateInstance(type));
                 return true;
             });
         }

@@ -42,6 +42,10 @@ namespace Xamarin.Forms.Platform.Android
             }
         }
 
+        /// <summary>The renderer made for an element on screen; null when it has none (yet).</summary>
+        public static IVisualElementRenderer GetRenderer(VisualElement element) =>
+            attached.TryGetValue(element, out var renderer) ? renderer as IVisualElementRenderer : null;
+
         /// <summary>Device side: brings the platform up to date with the application's main page
         /// (Appearing, Disappearing, layout at phone size, renderers for its elements).</summary>
         public static void Sync()

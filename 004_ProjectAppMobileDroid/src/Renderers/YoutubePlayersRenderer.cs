@@ -33,6 +33,7 @@ namespace Project.App.Mobile.Droid.Renderers
             {
                 var nativeView = new FrameLayout(Context)
                 {
+                    Id = global::Android.Views.View.GenerateViewId(),
                     LayoutParameters = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent)
                 };
             

@@ -43,6 +43,15 @@ namespace Project.App.Mobile.Droid.Services
             base.OnMessageReceived(message);
         }
 
+        /// <summary>
+        ///     새 푸시 토큰 수신
+        /// </summary>
+        /// <param name="token"></param>
+        public override void OnNewToken(string token)
+        {
+            Settings.PushToken = token;
+        }
+
         public void ShowNotification(RemoteMessage notification)
         {
             // Each of title, content and image is taken from the data payload by key; a missing

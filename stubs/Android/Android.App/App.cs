@@ -23,7 +23,13 @@ namespace Android.App
 
         internal FragmentTransaction(FragmentManager manager) { this.manager = manager; }
 
-        public FragmentTransaction Add(int containerViewId, Fragment fragment, string tag) { pending.Add((containerViewId, fragment, tag)); return this; }
+        /// <summary>As on Android, a container view without an id (-1) is refused.</summary>
+        public FragmentTransaction Add(int containerViewId, Fragment fragment, string tag)
+        {
+            if (containerViewId == -1) throw new ArgumentException($"Can't add fragment {tag} to container view with no id");
+            pending.Add((containerViewId, fragment, tag));
+            return this;
+        }
         public int Commit() { manager.Added.AddRange(pending); return manager.Added.Count; }
     }
 

@@ -142,6 +142,10 @@ namespace StandIn.Device
             return Firebase.Messaging.FirebaseMessagingService.Deliver(data);
         }
 
+        /// <summary>The device's push token changes (to the one given, else a fresh one) and the app's messaging
+        /// service is told (OnNewToken). The task ends when the service has handled it; false when the app has none.</summary>
+        public Task<bool> NewPushToken(string token = null) => Firebase.Messaging.FirebaseMessagingService.DeliverNewToken(token);
+
         /// <summary>Closes the app (its activity finishes) and stops the main loop.</summary>
         public void Dispose()
         {

@@ -8,7 +8,7 @@ namespace StandIn.Device
 {
     public static class Program
     {
-        const string Help = "commands: tap N|TEXT · type N TEXT · pick N INDEX · back · answer TEXT|INDEX · photo PATH · account … · push title|content|image-url · screen · quit";
+        const string Help = "commands: tap N|TEXT · type N TEXT · pick N INDEX · back · answer TEXT|INDEX · photo PATH · account … · push title|content|image-url · token [TOKEN] · screen · quit";
 
         static readonly object console = new object();
         static readonly object refreshing = new object();
@@ -58,6 +58,10 @@ namespace StandIn.Device
                 case "push":
                     var message = rest.Split('|');
                     if (!session.Push(message[0], message.ElementAtOrDefault(1), message.ElementAtOrDefault(2)).GetAwaiter().GetResult())
+                        Write("! the app has no messaging service");
+                    break;
+                case "token":
+                    if (!session.NewPushToken(rest == "" ? null : rest).GetAwaiter().GetResult())
                         Write("! the app has no messaging service");
                     break;
                 case "":
