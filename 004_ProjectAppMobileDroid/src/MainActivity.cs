@@ -72,7 +72,8 @@ namespace Project.App.Mobile.Droid
         }
 
         /// <summary>
-        /// An open popup takes the back button first and closes unless it handles it itself.
+        /// An open popup takes the back button first and closes unless it handles it itself; the
+        /// page asked is the one closed, even if its handler has opened the next popup.
         /// </summary>
         public override void OnBackPressed()
         {
@@ -80,7 +81,7 @@ namespace Project.App.Mobile.Droid
             if (popups.Count > 0)
             {
                 if (popups[popups.Count - 1].SendBackButtonPressed() == false)
-                    PopupNavigation.Instance.PopAsync();
+                    PopupNavigation.Instance.RemovePageAsync(popups[popups.Count - 1]);
 
                 return;
             }

@@ -1,7 +1,7 @@
 // Stand-in for Xamarin.Forms.Platform.Android.Platform, device side: what the platform does for the
 // elements on screen. Each element shown is made platform-enabled once and gets the renderer that
 // an [assembly: ExportRenderer] names for its type; the page on screen gets Appearing and the one
-// it replaces Disappearing; scroll requests complete.
+// it replaces Disappearing; scroll requests complete; a date picker's focus opens a date dialog.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -27,6 +27,8 @@ namespace Xamarin.Forms.Platform.Android
             element.IsPlatformEnabled = true;
             if (element is IScrollViewController scrollView)
                 scrollView.ScrollToRequested += (s, e) => DeviceBus.Post(scrollView.SendScrollFinished);
+            if (element is DatePicker datePicker)
+                datePicker.FocusChangeRequested += (s, e) => { e.Result = e.Focus; if (e.Focus) AskDate(datePicker); };
             var type = element.GetType();
             while (type != null && !Renderers.ContainsKey(type)) type = type.BaseType;
             if (type == null) return;
@@ -41,6 +43,12 @@ namespace Xamarin.Forms.Platform.Android
                 Console.Error.WriteLine($"renderer {Renderers[type].Name}: {(e.InnerException ?? e).Message}");
             }
         }
+
+        /// <summary>A date picker given focus, shown or hidden, opens the date dialog: a "date" request answered
+        /// yyyy-MM-dd at the device; the date answered becomes its Date, no answer leaves it.</summary>
+        static void AskDate(DatePicker picker) =>
+            DeviceBus.Ask("date", "날짜 선택 (yyyy-MM-dd)", picker.Date.ToString("yyyy-MM-dd"))
+                .ContinueWith(t => DeviceBus.Post(() => { if (DateTime.TryParse(t.Result, out var date)) picker.Date = date; }));
 
         /// <summary>Device side: brings the platform up to date with the application's main page
         /// (Appearing, Disappearing, layout at phone size, renderers for its elements).</summary>

@@ -1,8 +1,8 @@
 // Stand-in for the Android device: starts the head's launcher activity on a main loop, as Android
 // does, prints the screen as text (the page shown and the popups over it, with what can be tapped,
-// typed into or picked numbered) and works it as a person would: tap, type, pick, back, and the
-// answers to what the app asks of the device (an alert, a photo, a sign-in account). The console
-// program and the tests drive it alike.
+// typed into or picked numbered) and works it as a person would: tap, type, pick (a carousel's pick
+// is a swipe), back, and the answers to what the app asks of the device (an alert, a photo, a
+// sign-in account, a date). The console program and the tests drive it alike.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -142,13 +142,15 @@ namespace StandIn.Device
             return Firebase.Messaging.FirebaseMessagingService.Deliver(data);
         }
 
-        /// <summary>Closes the app (its activity finishes) and stops the main loop.</summary>
+        /// <summary>Closes the app (its activity finishes, its popups go) and stops the main loop.</summary>
         public void Dispose()
         {
             syncTimer?.Dispose();
             try
             {
                 if (Activity != null && !Finished) OnMain(() => { Activity.Finish(); return true; });
+                // The app's popups end with it; the next start opens none.
+                OnMain(() => { foreach (var popup in PopupNavigation.Instance.PopupStack) PopupNavigation.Instance.RemovePageAsync(popup); return true; });
             }
             catch (TimeoutException) { }
             DeviceBus.Output -= OnOutput;
@@ -387,6 +389,12 @@ namespace StandIn.Device
                     return;
                 case ListView list:
                     WalkList(w, list, indent);
+                    return;
+                case PanCardView.CarouselView carousel when (carousel.ItemsSource?.Count ?? 0) > 1:
+                    var slides = w.Add(carousel, "carousel");
+                    slides.Pick = index => carousel.SelectedIndex = index;
+                    w.Line(indent, "[" + slides.Number + "] carousel, slide " + (carousel.SelectedIndex + 1) + " of " + carousel.ItemsSource.Count + " (pick swipes)");
+                    foreach (var child in ((IElementController)carousel).LogicalChildren) Walk(w, child, indent + 1);
                     return;
             }
             var source = element.GetType().GetProperties().FirstOrDefault(x => x.Name == "Source" && typeof(ImageSource).IsAssignableFrom(x.PropertyType))?.GetValue(element) as ImageSource;
