@@ -89,6 +89,13 @@ namespace Project.App.Mobile.Pages.TicketDetail
                 }
             }
 
+            // The remaining count binds to the whole Ticket, so a change of either count is
+            // raised again as a Ticket change for that label to follow.
+            if (propertyName == "Ticket" && Ticket != null)
+            {
+                Ticket.PropertyChanged += (s, e) => { if (e.PropertyName.EndsWith("TicketCount")) base.OnPropertyChanged("Ticket"); };
+            }
+
             base.OnPropertyChanged(propertyName);
         }
     }
