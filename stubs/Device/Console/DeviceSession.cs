@@ -153,8 +153,6 @@ namespace StandIn.Device
             try
             {
                 if (Activity != null && !Finished) OnMain(() => { Activity.Finish(); return true; });
-                // The app's popups end with it: the next session starts with none open.
-                OnMain(() => { foreach (var popup in PopupNavigation.Instance.PopupStack) PopupNavigation.Instance.RemovePageAsync(popup, false); return true; });
             }
             catch (TimeoutException) { }
             DeviceBus.Output -= OnOutput;
