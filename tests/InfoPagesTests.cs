@@ -105,9 +105,8 @@ namespace Project.Tests
             }
         }
 
-        // Nothing in the app opens the list; the test pushes it as a caller would.
         [Fact]
-        public async Task QnaList_LoadsPullsToRefresh_RowOpensView_AddOpensForm()
+        public async Task QnaList_OpensFromFaq_PullsToRefresh_RowOpensView_AddOpensForm()
         {
             await using var h = await Harness.StartSignedInAsync(NoPopups());
             await h.Screen("== MainPage");
@@ -118,16 +117,18 @@ namespace Project.Tests
                     h.Server.State.Qnas.Add(new Qna { IDX = h.Server.State.NextId(), ApiKey = key, Title = title, Content = title + " 내용", CreateDate = new DateTime(2024, 3, 5, 14, 7, 9) });
             }
             Add("첫 문의");
-            QnaListPage page = null;
-            await await DeviceBus.Invoke(() => Application.Current.MainPage.Navigation.PushAsync(page = new QnaListPage()));
+            await Open(h, "고객센터", "FAQPage");
+            await h.Tap("문의내역");
             Assert.Contains("답변대기", await h.Screen("첫 문의"));
 
             Add("둘째 문의");
+            var page = await DeviceBus.Invoke(() => (QnaListPage)Application.Current.MainPage.Navigation.NavigationStack.Last());
             await DeviceBus.Invoke(() => { ((IListViewController)page.FindByName<ListView>("ctr_ListView")).SendRefreshing(); return 0; });
-            Assert.Contains("row 2", await h.Screen("둘째 문의"));
+            var screen = await h.Screen("row 2");
+            Assert.True(screen.IndexOf("둘째 문의") < screen.IndexOf("첫 문의"));
 
             await h.Tap("첫 문의");
-            var screen = await h.Screen("== QnaViewPage");
+            screen = await h.Screen("== QnaViewPage");
             Assert.Contains("상태: 답변대기", screen);
             Assert.Contains("작성일: 2024-03-05 14:07:09", screen);
             Assert.Contains("첫 문의 내용", screen);

@@ -150,6 +150,26 @@ namespace Project.App.Mobile.Pages.FAQ
             }
         }
 
+        private async void QnaList_Tapped(object sender, EventArgs e)
+        {
+            try
+            {
+                ctr_LoadingIndicator.Show();
+                await Task.Delay(1);
+
+                var page = new Pages.QNA.QnaListPage();
+
+                if (page.Init())
+                {
+                    await Navigation.PushAsync(page);
+                }
+            }
+            finally
+            {
+                ctr_LoadingIndicator.Hide();
+            }
+        }
+
         private void Policy_Tapped(object sender, EventArgs e)
         {
             var page = new Policy.PolicyInfoPage();
