@@ -25,6 +25,9 @@ namespace Project.Tests
             await h.Output("notification: 새 티켓: 지금 응모해 보세요 [image 60x80]");
             Assert.True(await h.Device.Push("공지", "점검 안내", null));
             Assert.Equal("notification: 공지: 점검 안내", await h.Output("notification: 공지"));
+            // A picture URL that answers with text: the notification shows without a picture.
+            Assert.True(await h.Device.Push("안내", "사진 없음", h.Server.BaseUrl + "/api/Setting/GetJoinPoint"));
+            Assert.Equal("notification: 안내: 사진 없음", await h.Output("notification: 안내"));
         }
 
         // A new token at the device goes through the messaging service into Settings.PushToken, and the

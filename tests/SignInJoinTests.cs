@@ -107,7 +107,7 @@ namespace Project.Tests
             await using var h = await Harness.StartSignedInAsync(point: 100);
             await h.Tap("메뉴");
             await h.Tap("정보 수정");
-            await h.Screen("== MemberPage");
+            Assert.Contains("닉네임(*)", await h.Screen("entry \"테스터\""));
             await h.Tap("부가정보");
             h.Device.Type("핸드폰 번호", "010-9999-0000");
             h.Device.Pick("선택하세요", 8);

@@ -190,8 +190,9 @@ namespace Project.Tests
             CrossInAppBilling.RecordPurchaseForTest("item02", "token-7");
             await h.Tap("결제오류 복구");
             await h.Output("toast: 미처리된 결제 1건이 처리되었습니다.");
-            Assert.Equal(9, Points);
-            lock (h.Server.State.Gate) Assert.Equal(9, Me(h).Point);
+            // The daily 5, then item02 as its row shows it: 4 fish and "+ 1개" extra.
+            Assert.Equal(5 + 4 + 1, Points);
+            lock (h.Server.State.Gate) Assert.Equal(10, Me(h).Point);
         }
 
         // Too few points refuse a draw and a paid spin; the cooldown lasts 90 minutes and refuses a free

@@ -19,7 +19,8 @@ namespace Android.Graphics
         {
             var bytes = new byte[length];
             System.Array.Copy(data, offset, bytes, 0, length);
-            var image = SKBitmap.Decode(bytes);
+            using var codec = SKCodec.Create(new SKMemoryStream(bytes));
+            var image = codec == null ? null : SKBitmap.Decode(codec);
             return image == null ? null : new Bitmap(image);
         }
     }

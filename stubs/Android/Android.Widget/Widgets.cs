@@ -14,7 +14,8 @@ namespace Android.Widget
 
     public class EditText : TextView
     {
-        public EditText(Context context) : base(context) { }
+        // Opaque until a renderer clears it, as Android's default underline background is.
+        public EditText(Context context) : base(context) { SetBackgroundColor(Android.Graphics.Color.White); }
     }
 
     public class Button : TextView

@@ -35,7 +35,6 @@ namespace Project.App.Mobile.Pages.Member
         public readonly static BindableProperty IsReceivePushProperty = BindableProperty.Create("IsReceivePush",  typeof(bool),    typeof(MemberPageData));
         public readonly static BindableProperty IsReceiveEmailProperty = BindableProperty.Create("IsReceiveEmail", typeof(bool),    typeof(MemberPageData));
         public readonly static BindableProperty IsReceivedJoinPointProperty = BindableProperty.Create("IsReceivedJoinPoint", typeof(bool),    typeof(MemberPageData));
-        public static BindableProperty AccountTypeProperty = BindableProperty.Create("AccountType", typeof(AccountTypes), typeof(MemberPageData));
         #endregion
 
         public int     MenuIndex  { get => (int   )GetValue(MenuIndexProperty); set => SetValue(MenuIndexProperty, value); }
@@ -58,7 +57,6 @@ namespace Project.App.Mobile.Pages.Member
         public bool IsReceivePush  { get => (bool)GetValue(IsReceivePushProperty); set => SetValue(IsReceivePushProperty, value); }
         public bool IsReceiveEmail { get => (bool)GetValue(IsReceiveEmailProperty); set => SetValue(IsReceiveEmailProperty, value); }
         public bool IsReceivedJoinPoint { get => (bool)GetValue(IsReceivedJoinPointProperty); set => SetValue(IsReceivedJoinPointProperty, value); }
-        public AccountTypes AccountType { get => (AccountTypes)GetValue(AccountTypeProperty); set => SetValue(AccountTypeProperty, value); }
 
         public MemberPageData()
         {
