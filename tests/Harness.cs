@@ -20,9 +20,9 @@ namespace Project.Tests
         public DeviceSession Device { get; private set; }
         public string DataDir { get; private set; }
 
-        public static async Task<Harness> StartAsync(ServerOptions options = null, Action<string> prepareDataDir = null)
+        public static async Task<Harness> StartAsync(ServerOptions options = null, Action<string> prepareDataDir = null, string dataDir = null)
         {
-            var h = new Harness { DataDir = Path.Combine(Path.GetTempPath(), "device-" + Guid.NewGuid().ToString("N")) };
+            var h = new Harness { DataDir = dataDir ?? Path.Combine(Path.GetTempPath(), "device-" + Guid.NewGuid().ToString("N")) };
             Directory.CreateDirectory(h.DataDir);
             h.Server = await ApiServerHost.StartAsync(options);
             Environment.SetEnvironmentVariable("API_SERVER_URL", h.Server.BaseUrl);

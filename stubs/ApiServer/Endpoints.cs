@@ -413,6 +413,7 @@ namespace StandIn.ApiServer
                         Console.Error.WriteLine($"ApiServer {path}: {e}");
                         node = Fail("서버 오류가 발생했습니다.");
                     }
+                    s.Save();
                 }
             }
             ctx.Response.ContentType = "application/json; charset=utf-8";

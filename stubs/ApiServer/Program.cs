@@ -1,7 +1,9 @@
 // Stands in for the app's backend server: starts it as a program
-// (dotnet run --project stubs/ApiServer -- --urls http://127.0.0.1:5080) or in-process from tests
-// (await ApiServerHost.StartAsync(options) on a free loopback port).
+// (dotnet run --project stubs/ApiServer -- --urls http://127.0.0.1:5080; API_STATE_FILE names a file
+// its state is kept in between runs) or in-process from tests (await ApiServerHost.StartAsync(options)
+// on a free loopback port).
 using System;
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
@@ -21,6 +23,7 @@ namespace StandIn.ApiServer
         public string Urls;                          // null: --urls / ASPNETCORE_URLS, else DefaultUrls
         public string DefaultUrls = "http://127.0.0.1:0";
         public string SeedPath;                      // null: seed.json beside the assembly (else the embedded copy)
+        public string StatePath;                     // a file the state is loaded from if there and saved to after a change; null: memory only
         public int? RandomSeed;                      // else APISERVER_RANDOM_SEED, else Settings.RandomSeed of the seed
         public double? DrawWinRate;                  // 1 = every draw wins, 0 = every draw loses
         public int[] RouletteWeights;                // weights of prizes 0..3, e.g. { 0, 0, 0, 1 } always gives 3
@@ -45,7 +48,8 @@ namespace StandIn.ApiServer
         public static async Task<ApiServerHost> StartAsync(ServerOptions options = null)
         {
             options ??= new ServerOptions();
-            var state = ServerState.Load(options.SeedPath, options.Clock);
+            var state = File.Exists(options.StatePath) ? ServerState.Restore(options.StatePath, options.Clock) : ServerState.Load(options.SeedPath, options.Clock);
+            state.StatePath = options.StatePath;
             if (options.RandomSeed != null) state.Random = new Random((state.Settings.RandomSeed = options.RandomSeed.Value));
             if (options.DrawWinRate != null) state.Settings.DrawWinRate = options.DrawWinRate.Value;
             if (options.RouletteWeights != null) state.Settings.RouletteWeights = options.RouletteWeights;
@@ -75,7 +79,7 @@ namespace StandIn.ApiServer
     {
         static async Task Main(string[] args)
         {
-            await using var host = await ApiServerHost.StartAsync(new ServerOptions { Args = args, DefaultUrls = "http://127.0.0.1:5080" });
+            await using var host = await ApiServerHost.StartAsync(new ServerOptions { Args = args, DefaultUrls = "http://127.0.0.1:5080", StatePath = Environment.GetEnvironmentVariable("API_STATE_FILE") });
             Console.WriteLine($"ApiServer listening on {host.BaseUrl} (Ctrl+C to stop)");
             await host.WaitForShutdownAsync();
         }

@@ -1,10 +1,12 @@
-// Stands in for the app's backend server: the in-memory state it keeps (seeded from seed.json)
-// and the rules each endpoint follows. Every call runs under the state's lock (Gate).
+// Stands in for the app's backend server: the state it keeps (seeded from seed.json, or loaded from
+// the file it is kept in between runs) and the rules each endpoint follows. Every call runs under the
+// state's lock (Gate).
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
+using System.Text.Json.Serialization;
 
 namespace StandIn.ApiServer
 {
@@ -72,10 +74,10 @@ namespace StandIn.ApiServer
     public sealed class ServerState
     {
         #region ■ 데이터 ■
-        public readonly object Gate = new object();
-        public Func<DateTime> Clock = () => DateTime.Now;
-        public DateTime Now => Clock();
-        public Random Random;
+        [JsonIgnore] public readonly object Gate = new object();
+        [JsonIgnore] public Func<DateTime> Clock = () => DateTime.Now;
+        [JsonIgnore] public DateTime Now => Clock();
+        [JsonIgnore] public Random Random;
         public ServerSettings Settings = new ServerSettings();
         public string Terms, Privacy;
         public List<string> QnaCategories = new List<string>();
@@ -98,7 +100,7 @@ namespace StandIn.ApiServer
         public List<Purchase> Purchases = new List<Purchase>();
         public List<string> RouletteLog = new List<string>();
         public Dictionary<string, byte[]> Uploads = new Dictionary<string, byte[]>(StringComparer.OrdinalIgnoreCase);
-        int nextId = 1000;
+        [JsonInclude] int nextId = 1000;
         public int NextId() => ++nextId;
         #endregion
 
@@ -163,6 +165,29 @@ namespace StandIn.ApiServer
             if (int.TryParse(env, out var envSeed)) s.Settings.RandomSeed = envSeed;
             s.Random = new Random(s.Settings.RandomSeed);
             return s;
+        }
+        #endregion
+
+        #region ■ 보관 ■
+        static readonly JsonSerializerOptions Kept = new JsonSerializerOptions { IncludeFields = true, PreferredObjectCreationHandling = JsonObjectCreationHandling.Populate };
+        [JsonIgnore] public string StatePath;   // the file the state is kept in between runs; null: memory only
+        string saved;
+
+        /// <summary>Loads a state written by Save (its own data as it was); Random starts again from the settings' seed.</summary>
+        public static ServerState Restore(string path, Func<DateTime> clock = null)
+        {
+            var s = JsonSerializer.Deserialize<ServerState>(File.ReadAllText(path), Kept);
+            if (clock != null) s.Clock = clock;
+            s.Random = new Random(s.Settings.RandomSeed);
+            return s;
+        }
+
+        /// <summary>Writes the state to StatePath when it differs from what was last written (under Gate).</summary>
+        public void Save()
+        {
+            if (StatePath == null) return;
+            var text = JsonSerializer.Serialize(this, Kept);
+            if (text != saved) File.WriteAllText(StatePath, saved = text);
         }
         #endregion
 
