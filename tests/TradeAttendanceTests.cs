@@ -6,30 +6,31 @@ using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using SkiaSharp;
 using StandIn.ApiServer;
-using StandIn.Device;
-using Project.App.Mobile.Pages.TradeList;
 using Xunit;
 
 namespace Project.Tests
 {
     public class TradeAttendanceTests
     {
-        // Trade list: buy tab, bar advert, an advert row after the fifth trade (its row and picture
-        // tapped), sell tab, one's own trade deleted after the confirm.
+        // Trade list: buy tab, bar advert, 23 trades over two pages (the next page asked for when the
+        // last row shows, skipping the trades shown, not the adverts) with an advert row after every
+        // fifth trade (its row and picture tapped), sell tab, one's own trade beyond the first page
+        // deleted after the confirm.
         [Fact]
         public async Task TradeList_TabsAdvertsAndDeleteOwn()
         {
             await using var h = await Start((s, me) =>
             {
                 var other = s.AddMember("판매자");
-                for (int i = 1; i <= 5; i++) Trade(s, other, "삽니다 " + i);
-                Trade(s, other, "팝니다 자전거", 0);
                 Trade(s, me, "내 거래");
+                for (int i = 1; i <= 22; i++) Trade(s, other, "삽니다 " + i);
+                Trade(s, other, "팝니다 자전거", 0);
             });
             await Open(h, "번개 장터");
-            var screen = await h.Screen("삽니다 1");
-            Assert.Equal(7, Rows(screen));
-            Assert.Matches(@"▸ row 6\s+\[\d+\] image http[^\n]*banner\.png\s+\[\d+\] ▸ row 7", screen);
+            var screen = await h.Screen("내 거래");
+            Assert.Equal(27, Rows(screen));
+            Assert.Equal(new[] { "6", "12", "18", "24" }, Regex.Matches(screen, @"▸ row (\d+)\s+\[\d+\] image http[^\n]*banner\.png").Select(m => m.Groups[1].Value));
+            Assert.Equal(Enumerable.Range(1, 22).Reverse().Select(i => "삽니다 " + i).Append("내 거래"), Regex.Matches(screen, @"<구매>\s+(.+)").Select(m => m.Groups[1].Value));
             Assert.Single(Regex.Matches(screen, "button \"삭제\""));
 
             Tap(h, @"\[(\d+)\] ▸ row 6");
@@ -46,7 +47,7 @@ namespace Project.Tests
             await h.Screen("해당 거래를 삭제하시겠습니까?");
             Tap(h, @"\[(\d+)\] button ""삭제""");
             await h.Device.WaitForScreenAsync(x => !x.Contains("내 거래") && x.Contains("삽니다 5"), Harness.Wait);
-            lock (h.Server.State.Gate) Assert.Equal(6, h.Server.State.Trades.Count);
+            lock (h.Server.State.Gate) Assert.Equal(23, h.Server.State.Trades.Count);
             Assert.DoesNotContain(h.Device.Outputs, x => x.StartsWith("error"));
         }
 
@@ -116,33 +117,20 @@ namespace Project.Tests
             lock (h.Server.State.Gate) Assert.Equal(1, h.Server.State.TradeAlerts.Single().AlertType);
         }
 
-        // Rules: only the writer deletes a trade; the next page skips the trades shown, not the adverts.
+        // Rule: only the writer deletes a trade.
         [Fact]
-        public async Task TradeRules_OwnerOnlyDeleteAndPagingSkipsAdverts()
+        public async Task TradeRules_OwnerOnlyDelete()
         {
             Trade theirs = null;
             string key = null;
             await using var h = await Start((s, me) =>
             {
                 key = me.ApiKey;
-                var other = s.AddMember("판매자");
-                for (int i = 1; i <= 25; i++) theirs = Trade(s, other, "거래 " + i);
+                theirs = Trade(s, s.AddMember("판매자"), "거래");
             });
             using (var http = new HttpClient())
                 Assert.Contains("\"Status\":false,\"Message\":\"본인이 작성한 글만 삭제할 수 있습니다.\"",
                     await http.GetStringAsync($"{h.Server.BaseUrl}/api/Trade/DeleteTrade?ApiKey={key}&TradeId={theirs.Id}"));
-            await Open(h, "번개 장터");
-            await h.Screen("거래 25");
-
-            var rows = await await DeviceBus.Invoke(async () =>
-            {
-                var page = (TradeListPage)Xamarin.Forms.Application.Current.MainPage.Navigation.NavigationStack.Last();
-                Assert.Equal(24, page.PageData.Trades.Count);
-                await page.GetTrades();
-                return page.PageData.Trades.ToList();
-            });
-            Assert.Equal(25, rows.OfType<Project.App.Mobile.Models.Trade>().Select(t => t.Id).Distinct().Count());
-            Assert.Equal(5, rows.OfType<TradeAdvertisement>().Count());
         }
 
         // Rule: a comment shows to the trade's and the comment's writers only; others see a placeholder.

@@ -33,6 +33,9 @@ namespace Project.App.Mobile.Pages.TradeList
             private set => SetValue(PageDataProperty, value);
         }
 
+        // The last row the next page was asked for.
+        ITradeListItem requestedItem;
+
         public TradeListPage()
         {
             // PageData is assigned before InitializeComponent so the XAML bindings see a non-null
@@ -187,12 +190,21 @@ namespace Project.App.Mobile.Pages.TradeList
             Navigation.PushAsync(page);
         }
 
-        void ViewCell_Appearing(object sender, EventArgs e)
+        async void ViewCell_Appearing(object sender, EventArgs e)
         {
             // Only Android cells are asked to re-measure when they appear.
             if (DeviceInfo.Platform == DevicePlatform.Android)
             {
                 (sender as ViewCell)?.ForceUpdateSize();
+            }
+
+            // The last row asks for the next page once: while the call runs, or when it brought
+            // nothing new, the last row is still the one already asked for.
+            var item = (sender as ViewCell)?.BindingContext as ITradeListItem;
+            if (item == PageData.Trades.LastOrDefault() && item != requestedItem)
+            {
+                requestedItem = item;
+                await GetTrades();
             }
         }
 
