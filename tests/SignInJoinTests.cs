@@ -64,7 +64,8 @@ namespace Project.Tests
         }
 
         // Job 4: terms required, the bonus popup (skip submits, confirm opens the extra tab), a
-        // refused join toasted, then a join with the extra details: key stored, main screen alone.
+        // refused join toasted, a birth date that doesn't exist toasted, then a join with the
+        // extra details: key stored, main screen alone.
         [Fact]
         public async Task Join_BothTabs_TermsPopupRefusal_ThenMainScreen()
         {
@@ -86,6 +87,13 @@ namespace Project.Tests
             h.Device.Type("핸드폰 번호", "010-1234-5678");
             h.Device.Pick("선택하세요", 0);
             h.Device.Pick("년도", 10);
+            h.Device.Pick("월", 1);
+            h.Device.Pick("일", 29);
+            await h.Tap("기본정보");
+            h.Device.Type("닉네임을", "가입회원");
+            h.Device.Tap("가입완료");
+            await h.Output("toast: 생년월일을 확인해 주세요.");
+            await h.Tap("부가정보");
             h.Device.Pick("월", 2);
             h.Device.Pick("일", 4);
             await h.Tap("기본정보");
@@ -99,8 +107,8 @@ namespace Project.Tests
             Assert.IsType<Project.App.Mobile.Pages.Main.MainPage>(Assert.Single(Xamarin.Forms.Application.Current.MainPage.Navigation.NavigationStack));
         }
 
-        // Job 5: the member page loads the member and saves the extra details and the switches;
-        // the join point is credited and shown in the points.
+        // Job 5: the member page loads the member, toasts a birth date that doesn't exist, and saves
+        // the extra details and the switches; the join point is credited and shown in the points.
         [Fact]
         public async Task MemberPage_SavesDetails_CreditsJoinPoint()
         {
@@ -112,9 +120,12 @@ namespace Project.Tests
             h.Device.Type("핸드폰 번호", "010-9999-0000");
             h.Device.Pick("선택하세요", 8);
             h.Device.Pick("년도", 5);
-            h.Device.Pick("월", 0);
-            h.Device.Pick("일", 0);
+            h.Device.Pick("월", 1);
+            h.Device.Pick("일", 30);
             h.Device.Tap("switch on");
+            h.Device.Tap("수정완료");
+            await h.Output("toast: 생년월일을 확인해 주세요.");
+            h.Device.Pick("일", 0);
             h.Device.Tap("수정완료");
 
             await h.Output("toast: 30물고기가 적립되었습니다.");

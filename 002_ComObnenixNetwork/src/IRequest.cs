@@ -19,7 +19,7 @@ public partial interface IRequest : global::Android.Runtime.IJavaObject {
 	/// </summary>
 	global::System.Collections.IDictionary Headers {
 		// Metadata.xml XPath method reference: path="/api/package[@name='com.obnenix.network']/interface[@name='IRequest']/method[@name='getHeaders' and count(parameter)=0]"
-		[Register ("getHeaders", "()LSystem/Collections/IDictionary;", "GetGetHeadersHandler:Com.Obnenix.Network.IRequestInvoker, Com.Obnenix.Sdk.Network")] get;
+		[Register ("getHeaders", "()Ljava/util/Map;", "GetGetHeadersHandler:Com.Obnenix.Network.IRequestInvoker, Com.Obnenix.Sdk.Network")] get;
 	}
 
 	/// <summary>
@@ -36,7 +36,7 @@ public partial interface IRequest : global::Android.Runtime.IJavaObject {
 	/// </summary>
 	global::System.Collections.IList MultiPartList {
 		// Metadata.xml XPath method reference: path="/api/package[@name='com.obnenix.network']/interface[@name='IRequest']/method[@name='getMultiPartList' and count(parameter)=0]"
-		[Register ("getMultiPartList", "()LSystem/Collections/IList;", "GetGetMultiPartListHandler:Com.Obnenix.Network.IRequestInvoker, Com.Obnenix.Sdk.Network")] get;
+		[Register ("getMultiPartList", "()Ljava/util/List;", "GetGetMultiPartListHandler:Com.Obnenix.Network.IRequestInvoker, Com.Obnenix.Sdk.Network")] get;
 	}
 
 	/// <summary>
@@ -45,7 +45,7 @@ public partial interface IRequest : global::Android.Runtime.IJavaObject {
 	/// </summary>
 	global::System.Collections.IDictionary Params {
 		// Metadata.xml XPath method reference: path="/api/package[@name='com.obnenix.network']/interface[@name='IRequest']/method[@name='getParams' and count(parameter)=0]"
-		[Register ("getParams", "()LSystem/Collections/IDictionary;", "GetGetParamsHandler:Com.Obnenix.Network.IRequestInvoker, Com.Obnenix.Sdk.Network")] get;
+		[Register ("getParams", "()Ljava/util/Map;", "GetGetParamsHandler:Com.Obnenix.Network.IRequestInvoker, Com.Obnenix.Sdk.Network")] get;
 	}
 
 	/// <summary>

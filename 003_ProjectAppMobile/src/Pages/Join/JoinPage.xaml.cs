@@ -106,8 +106,13 @@ namespace Project.App.Mobile.Pages.Join
                     if (PageData.Year != null && PageData.Month != null && PageData.Day != null)
                     {
                         // This runs only when all three fields are set. int.Parse throws on
-                        // non-numeric text, and the DateTime constructor throws on a date that
-                        // does not exist, such as February 30.
+                        // non-numeric text; a date that does not exist, such as February 30, is
+                        // toasted and nothing is sent.
+                        if (int.Parse(PageData.Day) > DateTime.DaysInMonth(int.Parse(PageData.Year), int.Parse(PageData.Month)))
+                        {
+                            App.DeviceHandler.Toast("생년월일을 확인해 주세요.");
+                            return;
+                        }
                         birthday = new DateTime(int.Parse(PageData.Year), int.Parse(PageData.Month), int.Parse(PageData.Day));
                     }
 

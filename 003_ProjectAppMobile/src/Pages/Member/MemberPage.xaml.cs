@@ -122,9 +122,16 @@ namespace Project.App.Mobile.Pages.Member
                     DateTime? birthday = null;
                     // A birth date is sent only when all three pickers have a value; otherwise
                     // Birthday goes as null. The day picker offers 01-31 for every month, so a
-                    // choice like 02/30 makes the DateTime constructor throw here.
+                    // choice like 02/30 is toasted and nothing is sent.
                     if (PageData.Year != null && PageData.Month != null && PageData.Day != null)
+                    {
+                        if (int.Parse(PageData.Day) > DateTime.DaysInMonth(int.Parse(PageData.Year), int.Parse(PageData.Month)))
+                        {
+                            App.DeviceHandler.Toast("생년월일을 확인해 주세요.");
+                            return;
+                        }
                         birthday = new DateTime(int.Parse(PageData.Year), int.Parse(PageData.Month), int.Parse(PageData.Day));
+                    }
 
                     // 수정하기
                     var result = await server.PostAsync<ResultMemberUpdate>("/api/Member/MemberUpdate", new
