@@ -101,7 +101,7 @@ namespace Project.Tests
         }
 
         // Filter: a preset and an area narrow the list, then the start and end pickers (date dialogs
-        // at the device); closing the popup leaves the list as it was.
+        // at the device); closing the popup (a double tap) leaves the list as it was.
         [Fact]
         public async Task Filter_PresetAreaAndPickersNarrowList_CloseKeepsIt()
         {
@@ -128,7 +128,10 @@ namespace Project.Tests
             Assert.Contains("거리의 악사", s);
 
             await h.Tap("필터");
-            await h.Tap("닫기");
+            var popup = await h.Screen("== popup");
+            var close = Regex.Match(popup.Substring(popup.IndexOf("== popup")), @"\[(\d+)\] button ""닫기""").Groups[1].Value;
+            h.Device.Tap(close);
+            h.Device.Tap(close);
             await h.Device.WaitForScreenAsync(x => !x.Contains("== popup"), Harness.Wait);
             await Task.Delay(700); // a search would refetch after 500 ms
             Assert.Equal(1, Rows(h.Device.Screen()));

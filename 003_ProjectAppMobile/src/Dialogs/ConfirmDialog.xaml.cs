@@ -38,13 +38,12 @@ namespace Project.App.Mobile.Dialogs
         }
         /// <summary>
         /// The popup is removed before the result is set, so code awaiting Show resumes only after
-        /// the dialog is gone. A second close request on the same dialog would call SetResult again
-        /// and throw.
+        /// the dialog is gone. A second close request on the same dialog leaves the first result.
         /// </summary>
         async void OnPageClose(bool result)
         {
             await Navigation.PopPopupAsync();
-            ResultTaskCompletionSource.SetResult(result);
+            ResultTaskCompletionSource.TrySetResult(result);
         }
 
         /// <summary>
@@ -58,12 +57,13 @@ namespace Project.App.Mobile.Dialogs
         }
 
         /// <summary>
-        /// A tap outside the frame is treated as cancel, the same as the back button.
+        /// A tap outside the frame is treated as cancel, the same as the back button; false, since
+        /// OnPageClose closes the popup itself.
         /// </summary>
         protected override bool OnBackgroundClicked()
         {
             OnPageClose(false);
-            return true;
+            return false;
         }
 
 

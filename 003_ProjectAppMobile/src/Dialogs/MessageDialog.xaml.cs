@@ -36,21 +36,21 @@ namespace Project.App.Mobile.Dialogs
         protected override bool OnBackgroundClicked()
         {
             bool Result = base.OnBackgroundClicked();
-            DialogCompletionSource.SetResult(true);
+            DialogCompletionSource.TrySetResult(true);
             return Result;
         }
 
         protected override bool OnBackButtonPressed()
         {
             var Result = base.OnBackButtonPressed();
-            DialogCompletionSource.SetResult(true);
+            DialogCompletionSource.TrySetResult(true);
             return Result;
         }
 
         async void Button_Clicked(object sender, EventArgs e)
         {
             await Navigation.PopPopupAsync();
-            DialogCompletionSource.SetResult(true);
+            DialogCompletionSource.TrySetResult(true);
         }
 
 

@@ -44,7 +44,7 @@ namespace Project.App.Mobile.Pages.FAQ
                     // once the last page arrives.
                     PageData.HasMoreItems = res.HasMoreItems;
 
-                    foreach (Models.Faq faq in res.Faqs)
+                    foreach (Models.Faq faq in res.Faqs ?? new Models.Faq[0])
                     {
                         PageData.Faqs.Add(faq);
                     }

@@ -11,7 +11,7 @@ namespace Project.App.Mobile.Pages.Join
         /// separators, so 1500 shows as "+ 1,500P".
         /// </summary>
         public static BindableProperty PointProperty =
-          BindableProperty.Create("Point", typeof(int), typeof(int), 0, BindingMode.TwoWay);
+          BindableProperty.Create("Point", typeof(int), typeof(JoinPagePopupView), 0, BindingMode.TwoWay);
         public int Point
         {
             get { return (int)GetValue(PointProperty); }

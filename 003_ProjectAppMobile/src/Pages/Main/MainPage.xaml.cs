@@ -390,7 +390,7 @@ namespace Project.App.Mobile.Pages.Main
         private void TogglePushReceive_Click(object sender, EventArgs e)
         {
             // The switch flips at once for quick feedback. The server's answer then sets the final
-            // value on success; on failure the local flip stays and only a toast is shown.
+            // value on success; on failure the flip is undone and a toast is shown.
             App.AppData.IsReceivePush = !App.AppData.IsReceivePush;
 
             Task.Run(async () =>
@@ -409,6 +409,7 @@ namespace Project.App.Mobile.Pages.Main
                     }
                     else
                     {
+                        App.AppData.IsReceivePush = !App.AppData.IsReceivePush;
                         App.DeviceHandler.Toast(_result.Message);
                         return;
                     }

@@ -85,9 +85,15 @@ namespace Project.App.Mobile.Pages.Main
             }
         }
 
+        ObservableCollection<Advertisement> boundItems;
+
         private void MainPageCarouselADView_BindingContextChanged(object sender, EventArgs e)
         {
             var items = this.BindingContext as ObservableCollection<Advertisement>;
+
+            // The collection bound before lets go of the view.
+            if (boundItems != null) boundItems.CollectionChanged -= Items_CollectionChanged;
+            boundItems = items;
 
             if (items != null)
             {

@@ -68,9 +68,8 @@ namespace Project.App.Mobile.Pages.Main
 
         protected override bool OnBackButtonPressed()
         {
-            // SetResult throws if the task is already completed, so each close path must run only
-            // once per popup; a second close gesture would throw.
-            this.MainFilterPageResultTaskCompletionSource.SetResult(null);
+            // TrySetResult, so a second close gesture leaves the first result.
+            this.MainFilterPageResultTaskCompletionSource.TrySetResult(null);
             this.Navigation.PopPopupAsync();
 
             // Returning true stops the platform from closing the popup itself; the pop is done
@@ -80,10 +79,11 @@ namespace Project.App.Mobile.Pages.Main
 
         protected override bool OnBackgroundClicked()
         {
-            this.MainFilterPageResultTaskCompletionSource.SetResult(null);
+            this.MainFilterPageResultTaskCompletionSource.TrySetResult(null);
             this.Navigation.PopPopupAsync();
 
-            return true;
+            // False: the popup is closed here already.
+            return false;
         }
 
         void Ctr_StartDatePicker_DateSelected(object sender, DateChangedEventArgs e)
@@ -239,7 +239,7 @@ namespace Project.App.Mobile.Pages.Main
 
         void Close_Tapped(object sender, EventArgs e)
         {
-            this.MainFilterPageResultTaskCompletionSource.SetResult(null);
+            this.MainFilterPageResultTaskCompletionSource.TrySetResult(null);
             this.Navigation.PopPopupAsync();
         }
 
@@ -254,7 +254,7 @@ namespace Project.App.Mobile.Pages.Main
                 SelectArea = this.PageData.SelectArea,
             };
 
-            this.MainFilterPageResultTaskCompletionSource.SetResult(result);
+            this.MainFilterPageResultTaskCompletionSource.TrySetResult(result);
             this.Navigation.PopPopupAsync();
         }
     }

@@ -28,16 +28,15 @@ namespace Project.App.Mobile.Pages.Main
         {
             // Base handling runs first, then the close is signalled.
             var baseBool = base.OnBackButtonPressed();
-            // SetResult throws if the task is already completed, so each close path must run at
-            // most once per popup.
-            this.PageCloseTaskCompletionSource.SetResult(true);
+            // TrySetResult, so a second close gesture leaves the task as the first one set it.
+            this.PageCloseTaskCompletionSource.TrySetResult(true);
             return baseBool;
         }
 
         protected override bool OnBackgroundClicked()
         {
             var baseBool = base.OnBackgroundClicked();
-            this.PageCloseTaskCompletionSource.SetResult(true);
+            this.PageCloseTaskCompletionSource.TrySetResult(true);
             return baseBool;
         }
 
@@ -48,7 +47,7 @@ namespace Project.App.Mobile.Pages.Main
         void Button_Clicked(object sender, EventArgs e)
         {
             this.Navigation.PopPopupAsync();
-            this.PageCloseTaskCompletionSource.SetResult(true);
+            this.PageCloseTaskCompletionSource.TrySetResult(true);
         }
 
         /// <summary>

@@ -15,7 +15,7 @@ namespace Project.App.Mobile.Pages.Member
             (
                 "Point",
                 typeof(int),
-                typeof(int),
+                typeof(MemberPagePopupView),
                 defaultValue: 0,
                 defaultBindingMode: BindingMode.OneWay
             );

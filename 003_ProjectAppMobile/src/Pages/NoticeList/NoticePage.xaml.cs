@@ -71,6 +71,8 @@ namespace Project.App.Mobile.Pages.NoticeList
                 }
                 else
                 {
+                    // A failed later batch shows the footer again, so it can be tapped to retry.
+                    PageData.HasMoreItems = index > 0;
                     App.DeviceHandler.Toast(result.Message);
                 }
             }
