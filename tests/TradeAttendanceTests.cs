@@ -85,7 +85,7 @@ namespace Project.Tests
         }
 
         // Trade detail: images, a comment and its reply; a new comment and a reply take their places,
-        // the count follows; a report reaches the server.
+        // the count follows; a report (its button tapped twice as the popup closes) reaches the server.
         [Fact]
         public async Task TradeDetail_CommentsRepliesAndReport()
         {
@@ -112,7 +112,9 @@ namespace Project.Tests
 
             Tap(h, @"\[(\d+)\] image-button");
             await h.Tap("거래 사기");
-            await h.Tap("신고하기");
+            var report = Regex.Matches(h.Device.Screen(), @"\[(\d+)\] button ""신고하기""").Last().Groups[1].Value;
+            h.Device.Tap(report);
+            h.Device.Tap(report);
             await h.Output("toast: 해당 게시글이 신고되었습니다.");
             lock (h.Server.State.Gate) Assert.Equal(1, h.Server.State.TradeAlerts.Single().AlertType);
         }

@@ -78,9 +78,11 @@ namespace Project.App.Mobile.Pages.TradeCreate
             if (source != null)
             {
                 Random rnd = new Random();
-                // Negative ids in -9999..-1000 mark images not yet on the server. Two picks can
-                // draw the same id, and removal then takes the first matching entry.
-                int imageId = rnd.Next(1000, 10000) * -1;
+                // Negative ids in -9999..-1000 mark images not yet on the server. An id already
+                // drawn is drawn again, so removal finds the tapped picture's own entry.
+                int imageId;
+                do imageId = rnd.Next(1000, 10000) * -1;
+                while (this.PageData.Images.Any(x => x.ImageId == imageId));
                 
                 TradeCreatePageSelectImageView selectImage = new TradeCreatePageSelectImageView(imageId, source);
                 selectImage.Tapped += Image_Tapped;
@@ -101,8 +103,7 @@ namespace Project.App.Mobile.Pages.TradeCreate
         {
             if (await this.DisplayAlert("알림", $"선택한 이미지를 제외하시겠습니까?", "예", "아니오"))
             {
-                // The view removed is the one tapped, but the data entry is found by id, so view
-                // and list can drift apart when ids repeat.
+                // The view removed is the one tapped, and the data entry is found by its unique id.
                 this.ctr_ImageContainer.Children.Remove((View) sender);
 
                 TradeCreatePageImageData data = this.PageData.Images.FirstOrDefault(x => x.ImageId == imageId);

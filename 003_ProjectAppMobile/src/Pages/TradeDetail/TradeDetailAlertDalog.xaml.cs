@@ -28,15 +28,15 @@ namespace Project.App.Mobile.Pages.TradeDetail
 
         protected override bool OnBackButtonPressed()
         {
-            // SetResult throws if the task already completed, so only one close path may complete
-            // it per Show call.
-            PageCompletionSource.SetResult(new TradeDetailAlertDalogResult() { SelectAlertType = AlertTypes.None });
+            // Only the first close path per Show call sets the result; a later one (a second tap or
+            // back while the popup is closing) leaves it as it is.
+            PageCompletionSource.TrySetResult(new TradeDetailAlertDalogResult() { SelectAlertType = AlertTypes.None });
             return base.OnBackButtonPressed();
         }
 
         protected override bool OnBackgroundClicked()
         {
-            PageCompletionSource.SetResult(new TradeDetailAlertDalogResult() { SelectAlertType = AlertTypes.None });
+            PageCompletionSource.TrySetResult(new TradeDetailAlertDalogResult() { SelectAlertType = AlertTypes.None });
             return base.OnBackgroundClicked();
         }
 
@@ -53,7 +53,7 @@ namespace Project.App.Mobile.Pages.TradeDetail
 
         void Close_Tapped(object sender, EventArgs e)
         {
-            PageCompletionSource.SetResult(new TradeDetailAlertDalogResult() { SelectAlertType = AlertTypes.None });
+            PageCompletionSource.TrySetResult(new TradeDetailAlertDalogResult() { SelectAlertType = AlertTypes.None });
 
             Navigation.PopPopupAsync();
         }
@@ -98,7 +98,7 @@ namespace Project.App.Mobile.Pages.TradeDetail
 
             // With nothing selected, the type is sent as is, so the caller may receive the default
             // type.
-            PageCompletionSource.SetResult(new TradeDetailAlertDalogResult() { SelectAlertType = PageData.SelectAlertType, Comment = PageData.Comment });
+            PageCompletionSource.TrySetResult(new TradeDetailAlertDalogResult() { SelectAlertType = PageData.SelectAlertType, Comment = PageData.Comment });
 
             Navigation.PopPopupAsync();
         }

@@ -291,12 +291,17 @@ namespace Project.App.Mobile.Pages.TradeDetail
                             await AddTradeComment(result.TradeComment);
 
                             // [설명] 댓글수에 반영되도록 원글 또는 부모 댓글의 목록에 추가합니다.
-                            var parent = PageData.Trade.TradeComments.FirstOrDefault(x => x.Id == result.TradeComment.ParentTrandCommentId);
+                            var parent = PageData.Trade.TradeComments?.FirstOrDefault(x => x.Id == result.TradeComment.ParentTrandCommentId);
                             if (parent != null)
                                 (parent.ChildTradeComments ?? (parent.ChildTradeComments = new System.Collections.ObjectModel.ObservableCollection<TradeComment>())).Add(result.TradeComment);
                             else
-                                PageData.Trade.TradeComments.Add(result.TradeComment);
+                                (PageData.Trade.TradeComments ?? (PageData.Trade.TradeComments = new System.Collections.ObjectModel.ObservableCollection<TradeComment>())).Add(result.TradeComment);
                             ctr_NewComment.Text = string.Empty;
+                        }
+                        else
+                        {
+                            App.DeviceHandler.Toast(result.Message);
+                            return;
                         }
 
                         // The container starts hidden when the listing has no comments, so it is

@@ -48,7 +48,7 @@ namespace Project.App.Mobile.Pages.TradeDetail
                         var items = value as ObservableCollection<TradeComment>;
                         // The format keeps its leading space and groups thousands by the
                         // formatting culture, so 1234 comments become " 1,234".
-                        return $"댓글 {items.Count: #,##0}개";
+                        return $"댓글 {(items?.Count ?? 0): #,##0}개";
                     }
                 default:
                     // An unknown parameter passes the value through unchanged.

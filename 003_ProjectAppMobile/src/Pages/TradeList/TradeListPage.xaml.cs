@@ -36,6 +36,9 @@ namespace Project.App.Mobile.Pages.TradeList
         // The last row the next page was asked for.
         ITradeListItem requestedItem;
 
+        // One generator for the list's ads, so ads inserted in quick succession are drawn apart.
+        readonly Random adRandom = new Random();
+
         public TradeListPage()
         {
             // PageData is assigned before InitializeComponent so the XAML bindings see a non-null
@@ -98,11 +101,9 @@ namespace Project.App.Mobile.Pages.TradeList
 
                             if (advertisements.Length > 0)
                             {
-                                var random = new Random();
-
                                 // Same random pick as the banner: a uniformly chosen ListItem ad
                                 // for each insertion.
-                                var ad = advertisements.Skip(random.Next(0, advertisements.Length)).FirstOrDefault();
+                                var ad = advertisements.Skip(adRandom.Next(0, advertisements.Length)).FirstOrDefault();
 
                                 if (ad != null)
                                 {
