@@ -14,7 +14,8 @@ namespace Project.Tests
     public class HeadTests
     {
         // A push delivered at the device reaches the head's messaging service: the notification shows
-        // its title and content, with the picture fetched from the backend when the push names one.
+        // its title and content, with the picture fetched from the backend when the push names one;
+        // a picture that cannot be fetched leaves the notification without it.
         [Fact]
         public async Task Push_ShowsNotificationWithTitleContentAndImage()
         {
@@ -28,6 +29,8 @@ namespace Project.Tests
             // A picture URL that answers with text: the notification shows without a picture.
             Assert.True(await h.Device.Push("안내", "사진 없음", h.Server.BaseUrl + "/api/Setting/GetJoinPoint"));
             Assert.Equal("notification: 안내: 사진 없음", await h.Output("notification: 안내"));
+            Assert.True(await h.Device.Push("행사", "닿지 않는 사진", "http://127.0.0.1:1/poster.png"));
+            Assert.Equal("notification: 행사: 닿지 않는 사진", await h.Output("notification: 행사"));
         }
 
         // A new token at the device goes through the messaging service into Settings.PushToken, and the
@@ -69,8 +72,9 @@ namespace Project.Tests
             Assert.Contains(renderers, r => r is PickersRenderer x && x.Control.BackgroundColor.A == 0);
         }
 
-        // GetOAuthProfile asks the Obnenix sign-in first; cancelled there, it answers with the Facebook
-        // account signed in at the device. OAuthLogout ends the Facebook sign-in.
+        // GetOAuthProfile asks the Obnenix sign-in first; cancelled there, or its profile request
+        // failed, it answers with the Facebook account signed in at the device. OAuthLogout ends the
+        // Facebook sign-in; then, Obnenix cancelled, there is no profile.
         [Fact]
         public async Task OAuthProfile_ObnenixThenFacebook_AndLogout()
         {
@@ -86,6 +90,12 @@ namespace Project.Tests
             var profile = Assert.IsType<Project.App.Mobile.Models.FacebookUserProfile>(await facebook);
             Assert.Equal(("fb77", "fb@example.com", "페북 회원"), (profile.Id, profile.Email, profile.Nickname));
 
+            Com.Obnenix.Usermgmt.UserManagement.FailNextMeForTest("네트워크 오류");
+            var failed = GetOAuthProfile();
+            await h.Screen("account-obnenix");
+            h.Device.Account("42 오브 ob@example.com");
+            Assert.IsType<Project.App.Mobile.Models.FacebookUserProfile>(await failed);
+
             var obnenix = GetOAuthProfile();
             await h.Screen("account-obnenix");
             h.Device.Account("42 오브 ob@example.com");
@@ -94,6 +104,10 @@ namespace Project.Tests
 
             Project.App.Mobile.App.DeviceHandler.OAuthLogout();
             Assert.Null(Xamarin.Facebook.AccessToken.CurrentAccessToken);
+            var none = GetOAuthProfile();
+            await h.Screen("account-obnenix");
+            h.Device.Account(null);
+            Assert.Null(await none);
         }
 
         static async Task<Project.App.Mobile.Interfaces.IOAuthUserProfile> GetOAuthProfile()

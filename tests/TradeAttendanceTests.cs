@@ -51,8 +51,9 @@ namespace Project.Tests
             Assert.DoesNotContain(h.Device.Outputs, x => x.StartsWith("error"));
         }
 
-        // Trade create: a turned camera photo (resized and turned upright by the head) and a gallery
-        // photo, the latter removed; the new trade shows in the sell tab with its thumbnail.
+        // Trade create: the camera refused while storage is denied, then a turned camera photo (resized
+        // and turned upright by the head) and a gallery photo, the latter removed; the new trade shows
+        // in the sell tab with its thumbnail.
         [Fact]
         public async Task TradeCreate_PhotosFromCameraAndGallery()
         {
@@ -63,6 +64,10 @@ namespace Project.Tests
             h.Device.Pick("선택하세요", 1);
             h.Device.Type("제목을", "자전거 팝니다");
             h.Device.Type("내용을", "거의 새것");
+            Android.Support.V4.App.ActivityCompat.DenyNextForTest(Android.Manifest.Permission.WriteExternalStorage);
+            await h.Tap("trade_pic.png");
+            await h.Screen("actionsheet");
+            h.Device.Answer("카메라");
             await AddPhoto(h, "카메라", Jpeg(h.DataDir, 1000, 600, true), 1);
             await AddPhoto(h, "갤러리", Jpeg(h.DataDir, 300, 200), 2);
             Tap(h, @"\[(\d+)\] image \(picture\)");
@@ -82,6 +87,7 @@ namespace Project.Tests
                 Assert.Equal((480, 800), (photo.Width, photo.Height));
                 Assert.Contains("image " + h.Server.BaseUrl + trade.Images[0], screen);
             }
+            Assert.DoesNotContain(h.Device.Outputs, x => x.StartsWith("error"));
         }
 
         // Trade detail: images, a comment and its reply; a new comment and a reply take their places,

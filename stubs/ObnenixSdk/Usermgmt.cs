@@ -1,5 +1,6 @@
 // Stand-in for the user-management part of the Obnenix sign-in SDK's binding: Me answers with the
-// account entered at the device when the session opened, later on the main loop.
+// account entered at the device when the session opened, later on the main loop, or fails once
+// when a test asked it to (FailNextMeForTest).
 using System.Collections.Generic;
 using Android.Content;
 using Com.Obnenix.Auth;
@@ -15,9 +16,21 @@ namespace Com.Obnenix.Usermgmt
     {
         public static UserManagement Instance { get; } = new UserManagement();
 
+        string nextFailure;
+
+        /// <summary>Only tests call this: the next Me fails with that message, as a failed request would.</summary>
+        public static void FailNextMeForTest(string message) => Instance.nextFailure = message;
+
         /// <summary>Only the keys asked for are filled ("obnenix_account.email", "obnenix_account.profile").</summary>
         public void Me(IList<string> propertyKeys, MeV2ResponseCallback callback)
         {
+            var failure = nextFailure;
+            nextFailure = null;
+            if (failure != null)
+            {
+                DeviceBus.Post(() => callback.OnFailure(new ErrorResult(failure)));
+                return;
+            }
             var account = Session.CurrentSession.Account;
             if (account == null)
             {
@@ -44,6 +57,7 @@ namespace Com.Obnenix.Usermgmt.Callback
     {
         public abstract void OnSuccess(MeV2Response result);
         public abstract void OnSessionClosed(ErrorResult errorResult);
+        public virtual void OnFailure(ErrorResult errorResult) { }
     }
 }
 

@@ -40,7 +40,7 @@ namespace Xamarin.Forms.Platform.Android
         void SetElement(VisualElement element);
     }
 
-    public abstract class VisualElementRenderer<TElement> : IVisualElementRenderer where TElement : VisualElement
+    public abstract class VisualElementRenderer<TElement> : Java.Lang.Object, IVisualElementRenderer where TElement : VisualElement
     {
         protected VisualElementRenderer(Context context) { Context = context; }
 

@@ -84,8 +84,8 @@ namespace Project.App.Mobile.Droid.Handlers
                 };
             }
 
-            // This waits until the Facebook profile request completes, which can block while no
-            // current profile exists.
+            // This waits until the Facebook profile request completes, which waits for a current
+            // profile while signed in.
             var faceBookProfile = await FacebookHandler.Instance.GetUserProfile();
             if (faceBookProfile != null)
             {

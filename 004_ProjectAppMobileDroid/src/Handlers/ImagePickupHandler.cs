@@ -35,14 +35,13 @@ namespace Project.App.Mobile.Droid.Handlers
         public static TaskCompletionSource<bool> CameraPermissionTaskCompletionSource { get; set; }
 
         /// <summary>
-        /// Must be forwarded from the activity; the first grant result decides the outcome for both
-        /// requested permissions.
+        /// Must be forwarded from the activity; both requested permissions must be granted.
         /// </summary>
         public static void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Permission[] grantResults)
         {
             if (requestCode == CameraPermissionRequestCode)
             {
-                if (grantResults.Length > 0 && grantResults[0] == Permission.Granted)
+                if (grantResults.Length > 0 && Array.TrueForAll(grantResults, result => result == Permission.Granted))
                     CameraPermissionTaskCompletionSource.SetResult(true);
                 else
                     CameraPermissionTaskCompletionSource.SetResult(false);
@@ -118,7 +117,7 @@ namespace Project.App.Mobile.Droid.Handlers
             takePictureIntent.SetAction(MediaStore.ActionImageCapture);
             takePictureIntent.PutExtra(MediaStore.ExtraOutput, photoURI);
             // Without a camera app that can handle the intent, the method returns null and the
-            // temp file stays.
+            // temp file is deleted.
             if (takePictureIntent.ResolveActivity(MainActivity.Instance.PackageManager) != null)
             {
                 MainActivity.Instance.StartActivityForResult(takePictureIntent, GetCameraPictureRequestCode);
@@ -143,8 +142,8 @@ namespace Project.App.Mobile.Droid.Handlers
                             resizePercent = (float)800 / maxLength;
                         // For orientations 6 and 8 the image is turned a quarter turn, so output
                         // width and height swap: 4000x3000 becomes 600x800.
-                        var width = (orientation == 1 || orientation == 3) ? (int)(inputBitmap.Width * resizePercent) : (int)(inputBitmap.Height * resizePercent);
-                        var height = (orientation == 1 || orientation == 3) ? (int)(inputBitmap.Height * resizePercent) : (int)(inputBitmap.Width * resizePercent);
+                        var width = (orientation != 6 && orientation != 8) ? (int)(inputBitmap.Width * resizePercent) : (int)(inputBitmap.Height * resizePercent);
+                        var height = (orientation != 6 && orientation != 8) ? (int)(inputBitmap.Height * resizePercent) : (int)(inputBitmap.Width * resizePercent);
                         using (var outputBitmap = new SKBitmap(width, height))
                         using (var canvas = new SKCanvas(outputBitmap))
                         {
@@ -200,6 +199,7 @@ namespace Project.App.Mobile.Droid.Handlers
                 }
             }
 
+            pictureFile.Delete();
             return null;
         }
 
@@ -230,12 +230,14 @@ namespace Project.App.Mobile.Droid.Handlers
 					using (var outputStream = new MemoryStream())
 					using (var inputBitmap = SKBitmap.Decode(bitmapStream))
 					{
+						if (inputBitmap == null)
+							return null;
 						float resizePercent = 1.0f;
 						int maxLength = Math.Max(inputBitmap.Width, inputBitmap.Height);
 						if (maxLength > 800)
 							resizePercent = (float)800 / maxLength;
-						var width = (orientation == 1 || orientation == 3) ? (int)(inputBitmap.Width * resizePercent) : (int)(inputBitmap.Height * resizePercent);
-						var height = (orientation == 1 || orientation == 3) ? (int)(inputBitmap.Height * resizePercent) : (int)(inputBitmap.Width * resizePercent);
+						var width = (orientation != 6 && orientation != 8) ? (int)(inputBitmap.Width * resizePercent) : (int)(inputBitmap.Height * resizePercent);
+						var height = (orientation != 6 && orientation != 8) ? (int)(inputBitmap.Height * resizePercent) : (int)(inputBitmap.Width * resizePercent);
 						using (var outputBitmap = new SKBitmap(width, height))
 						using (var canvas = new SKCanvas(outputBitmap))
 						{

@@ -17,6 +17,8 @@ namespace Project.App.Mobile.Droid.Renderers
 {
     public class YoutubePlayersRenderer : ViewRenderer<Video, global::Android.Views.View>
     {
+        YouTubePlayerFragment fragment;
+
         public YoutubePlayersRenderer(Context context) : base(context)
         {
         }
@@ -24,6 +26,9 @@ namespace Project.App.Mobile.Droid.Renderers
         protected override void OnElementChanged(ElementChangedEventArgs<Video> e)
         {
             base.OnElementChanged(e);
+
+            // The player of an earlier element goes with it.
+            RemoveFragment();
 
             var video = e.NewElement;
 
@@ -41,13 +46,30 @@ namespace Project.App.Mobile.Droid.Renderers
                 // fragment is attached to Control.Id.
                 SetNativeControl(nativeView);
             
-                var fragment = YouTubePlayerFragment.NewInstance();
+                fragment = YouTubePlayerFragment.NewInstance();
             
                 ((Activity) MainActivity.Instance).FragmentManager.BeginTransaction().Add(Control.Id, fragment, "YouTube Player").Commit();
                 
                 // The source is passed to the player as the video id.
                 fragment.Initialize("YOUR_YOUTUBE_API_KEY", new YouTubePlayerOnInitializedListener(video.Source));
             }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                RemoveFragment();
+
+            base.Dispose(disposing);
+        }
+
+        void RemoveFragment()
+        {
+            if (fragment == null)
+                return;
+
+            ((Activity) MainActivity.Instance).FragmentManager.BeginTransaction().Remove(fragment).CommitAllowingStateLoss();
+            fragment = null;
         }
 
         internal class YouTubePlayerOnInitializedListener : Java.Lang.Object, IYouTubePlayerOnInitializedListener

@@ -66,18 +66,23 @@ namespace Project.App.Mobile.Droid.Services
 
             Bitmap bitmap = null;
 
-            // The image is downloaded synchronously on the messaging thread, so a slow or
-            // unreachable address delays or throws out of the whole notification.
+            // The image is downloaded synchronously on the messaging thread, so a slow address
+            // delays the notification; one that cannot be fetched leaves it without a picture.
             if (image != null)
             {
-                using (var webClient = new WebClient())
+                try
                 {
-                    bytes = webClient.DownloadData(image);
+                    using (var webClient = new WebClient())
+                    {
+                        bytes = webClient.DownloadData(image);
 
-                    // DecodeByteArray returns null for bytes that are not a decodable image, which
-                    // the check below tolerates.
-                    bitmap = BitmapFactory.DecodeByteArray(bytes, 0, bytes.Length);
+                        // DecodeByteArray returns null for bytes that are not a decodable image, which
+                        // the check below tolerates.
+                        bitmap = BitmapFactory.DecodeByteArray(bytes, 0, bytes.Length);
+                    }
                 }
+                catch (WebException)
+                { }
             }
 
             var intent = new Intent(this, typeof(MainActivity));

@@ -20,6 +20,7 @@ namespace Android.App
     {
         readonly FragmentManager manager;
         readonly List<(int, Fragment, string)> pending = new List<(int, Fragment, string)>();
+        readonly List<Fragment> removed = new List<Fragment>();
 
         internal FragmentTransaction(FragmentManager manager) { this.manager = manager; }
 
@@ -30,7 +31,14 @@ namespace Android.App
             pending.Add((containerViewId, fragment, tag));
             return this;
         }
-        public int Commit() { manager.Added.AddRange(pending); return manager.Added.Count; }
+        public FragmentTransaction Remove(Fragment fragment) { removed.Add(fragment); return this; }
+        public int Commit()
+        {
+            manager.Added.AddRange(pending);
+            manager.Added.RemoveAll(added => removed.Contains(added.Fragment));
+            return manager.Added.Count;
+        }
+        public int CommitAllowingStateLoss() => Commit();
     }
 
     public class Service : Context { }

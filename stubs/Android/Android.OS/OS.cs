@@ -18,9 +18,11 @@ namespace Android.OS
     {
         public const string DirectoryPictures = "Pictures";
 
+        internal static string PublicRoot => System.IO.Path.GetFullPath(System.IO.Path.Combine(DeviceBus.DataDir, "storage"));
+
         public static Java.IO.File GetExternalStoragePublicDirectory(string type)
         {
-            var dir = new Java.IO.File(System.IO.Path.Combine(DeviceBus.DataDir, "storage", type));
+            var dir = new Java.IO.File(System.IO.Path.Combine(PublicRoot, type));
             dir.Mkdirs();
             return dir;
         }

@@ -1,5 +1,6 @@
 // Stand-in for the Android support library v4: permission checks and requests (the device grants
-// what is asked), notifications (printed by the device) and the camera's file provider.
+// what is asked, but what a test had denied), notifications (printed by the device) and the camera's
+// file provider.
 using System.Collections.Generic;
 using Android.App;
 using Android.Content;
@@ -11,6 +12,7 @@ namespace Android.Support.V4.Content
     public static class ContextCompat
     {
         internal static readonly HashSet<string> Granted = new HashSet<string>();
+        internal static readonly HashSet<string> DeniedNext = new HashSet<string>();
 
         public static Permission CheckSelfPermission(Context context, string permission)
         {
@@ -32,17 +34,35 @@ namespace Android.Support.V4.App
 {
     public static class ActivityCompat
     {
-        /// <summary>The device grants every permission; the answer is delivered later on the main loop.</summary>
+        /// <summary>
+        /// The device grants every permission, but one a test denied (DenyNextForTest), which it denies
+        /// once; the answer is delivered later on the main loop.
+        /// </summary>
         public static void RequestPermissions(Activity activity, string[] permissions, int requestCode)
         {
             var results = new Permission[permissions.Length];
             lock (Android.Support.V4.Content.ContextCompat.Granted)
                 for (int i = 0; i < permissions.Length; i++)
                 {
+                    if (Android.Support.V4.Content.ContextCompat.DeniedNext.Remove(permissions[i]))
+                    {
+                        results[i] = Permission.Denied;
+                        continue;
+                    }
                     Android.Support.V4.Content.ContextCompat.Granted.Add(permissions[i]);
                     results[i] = Permission.Granted;
                 }
             activity.DeliverPermissionsResult(requestCode, permissions, results);
+        }
+
+        /// <summary>Only tests call this: the permission is taken back, and the person denies it at its next request.</summary>
+        public static void DenyNextForTest(string permission)
+        {
+            lock (Android.Support.V4.Content.ContextCompat.Granted)
+            {
+                Android.Support.V4.Content.ContextCompat.Granted.Remove(permission);
+                Android.Support.V4.Content.ContextCompat.DeniedNext.Add(permission);
+            }
         }
     }
 

@@ -1,4 +1,5 @@
-// Stand-in for Java.IO.File: a path on the device's disk.
+// Stand-in for Java.IO.File: a path on the device's disk. Creating a file in the public storage
+// folders needs the storage write permission, as on Android.
 using System;
 
 namespace Java.IO
@@ -23,6 +24,8 @@ namespace Java.IO
         public static File CreateTempFile(string prefix, string suffix, File directory)
         {
             var dir = directory?.AbsolutePath ?? System.IO.Path.GetTempPath();
+            if (dir.StartsWith(Android.OS.Environment.PublicRoot) && Android.Support.V4.Content.ContextCompat.CheckSelfPermission(null, Android.Manifest.Permission.WriteExternalStorage) != Android.Content.PM.Permission.Granted)
+                throw new IOException("Permission denied");
             System.IO.Directory.CreateDirectory(dir);
             var path = System.IO.Path.Combine(dir, prefix + Guid.NewGuid().ToString("N").Substring(0, 12) + (suffix ?? ".tmp"));
             System.IO.File.WriteAllBytes(path, new byte[0]);
@@ -35,6 +38,11 @@ namespace Java.IO
 
 namespace Java.IO
 {
+    public class IOException : Java.Lang.Exception
+    {
+        public IOException(string message) : base(message) { }
+    }
+
     public class FileNotFoundException : Java.Lang.Exception
     {
         public FileNotFoundException(string message) : base(message) { }

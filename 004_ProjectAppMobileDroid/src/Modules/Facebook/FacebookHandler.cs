@@ -68,11 +68,13 @@ namespace Project.App.Mobile.Droid.Modules.Facebook
         }
 
         /// <summary>
-        /// Each call replaces the pending completion source, so an earlier caller still awaiting
-        /// its task is never completed.
+        /// A call made while a request is pending shares that request's task.
         /// </summary>
         internal Task<FacebookUserProfile> GetUserProfile()
         {
+            if (GetUserProfileCompletionSource != null)
+                return GetUserProfileCompletionSource.Task;
+
             GetUserProfileCompletionSource = new TaskCompletionSource<FacebookUserProfile>();
 
             var callback = new FacebookGraphJSONObjectCallback();
@@ -107,13 +109,13 @@ namespace Project.App.Mobile.Droid.Modules.Facebook
         }
 
         /// <summary>
-        /// Blocks the calling thread, polling once a second until the SDK has a current profile; if
-        /// none ever appears the loop never ends.
+        /// Polls once a second, without holding the thread, until the SDK has a current profile;
+        /// signed out, the profile is null.
         /// </summary>
-        void FacebookGraphJSONObjectCallback_Completed(object sender, string email, string pictureUrl)
+        async void FacebookGraphJSONObjectCallback_Completed(object sender, string email, string pictureUrl)
         {
             FacebookUserProfile profile = null;
-            while (true)
+            while (AccessToken.CurrentAccessToken != null)
             {
                 if(Profile.CurrentProfile != null)
                 {
@@ -132,7 +134,7 @@ namespace Project.App.Mobile.Droid.Modules.Facebook
                     break;
                 }
 
-                Thread.Sleep(1000);
+                await Task.Delay(1000);
             }
             
             // A pending GetUserProfile request takes the result; only a login started without such

@@ -96,6 +96,7 @@ namespace Project.App.Mobile.Droid.Modules.Obnenix
             MeV2ResponseCallback = new ObnenixSDKMeV2ResponseCallback();
             MeV2ResponseCallback.Success += MeV2ResponseCallback_Success;
             MeV2ResponseCallback.SessionClosed += MeV2ResponseCallback_SessionClosed; ;
+            MeV2ResponseCallback.Failure += MeV2ResponseCallback_SessionClosed;
 
             // The session callback drives every login; once it is removed in Dispose, logins never
             // complete.
@@ -174,6 +175,8 @@ namespace Project.App.Mobile.Droid.Modules.Obnenix
     {
         public event Action<ErrorResult> SessionClosed;
         
+        public event Action<ErrorResult> Failure;
+        
         public event Action<Com.Obnenix.Usermgmt.Response.MeV2Response> Success;
         
         public override void OnSuccess(Com.Obnenix.Usermgmt.Response.MeV2Response meV2Response)
@@ -184,6 +187,11 @@ namespace Project.App.Mobile.Droid.Modules.Obnenix
         public override void OnSessionClosed(ErrorResult p0)
         {
             SessionClosed?.Invoke(p0);
+        }
+
+        public override void OnFailure(ErrorResult p0)
+        {
+            Failure?.Invoke(p0);
         }
     }
     
