@@ -2,10 +2,12 @@ using System;
 using System.Linq;
 using System.Net.Http;
 using System.Net.Http.Json;
+using System.Text;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Plugin.InAppBilling;
+using Project.App.Mobile.Pages.TicketDetail;
 using StandIn.ApiServer;
 using Xamarin.Forms;
 using Xunit;
@@ -15,10 +17,23 @@ namespace Project.Tests
     public class TicketTests
     {
         // The ticket loads with its video cued; like (the count and the liked tab follow), share, slide image.
+        // A ticket whose picture isn't an image and whose video link has no v= opens without an error.
         [Fact]
         public async Task TicketDetail_LikeShareSlideImageAndVideo()
         {
-            await using var h = await Start();
+            await using var h = await Start(new ServerOptions
+            {
+                Configure = s => { s.Tickets[3].Images = new() { s.Store(Encoding.UTF8.GetBytes("그림 아님")) }; s.Tickets[3].VideoUrl = "https://video.example/shorts/sea04"; },
+            });
+            await TapAt(h, "바다의 노래");
+            await h.Screen("해운대 시네마");
+            var page = (ContentPage)Application.Current.MainPage.Navigation.NavigationStack.Last();
+            var background = ((Grid)page.Content).Children.OfType<TicketDetailBackgroundView>().Single();
+            await h.Device.WaitForScreenAsync(_ => background.BGRawBuffer != null, Harness.Wait);
+            await h.Screen("해운대 시네마"); // once more, after the paint of those bytes
+            Assert.DoesNotContain(h.Device.Outputs, x => x.StartsWith("error"));
+            h.Device.Back();
+
             await TapAt(h, "여름의 끝");
             await h.Screen("수원 시네마");
             await h.Output("video: summer03");

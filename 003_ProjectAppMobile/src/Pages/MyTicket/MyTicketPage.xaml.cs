@@ -246,8 +246,8 @@ namespace Project.App.Mobile.Pages.MyTicket
                         PageData.Tickets.Remove(data);
                     };
                     // The detail page is initialized before it is pushed, so a failure in Init
-                    // leaves the current page in place and the loading indicator is hidden by the
-                    // finally block.
+                    // leaves the current page in place, is shown as a toast, and the loading
+                    // indicator is hidden by the finally block.
                     await page.Init(data.Id);
 
                     //내 티켓 상세 화면 표시
@@ -270,6 +270,11 @@ namespace Project.App.Mobile.Pages.MyTicket
                     //티켓 채팅 화면 표시
                     await Navigation.PushAsync(page);
                 }
+            }
+            catch (Exception exception)
+            {
+                //실패시 토스트 표시
+                App.DeviceHandler.Toast(exception.Message);
             }
             finally
             {

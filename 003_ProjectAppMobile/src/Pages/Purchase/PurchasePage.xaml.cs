@@ -301,7 +301,7 @@ namespace Project.App.Mobile.Pages.Purchase
                 paint.Color = SKColor.Parse("#ffffff");
                 paint.Style = SKPaintStyle.Fill;
 
-                SKPath path = new SKPath();
+                using SKPath path = new SKPath();
                 path.MoveTo(0, (int)(height * 0.5));
                 path.LineTo((int)(height * 0.3), 0);
                 path.LineTo(width, 0);

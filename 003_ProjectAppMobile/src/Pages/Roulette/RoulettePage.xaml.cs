@@ -95,7 +95,7 @@ namespace Project.App.Mobile.Pages.Roulette
 
                 // The draw runs in the background while the loop below keeps the wheel spinning.
                 // The two share linearDeg and point, and linearDeg stays negative until the server
-                // answers.
+                // answers or the draw throws, which is toasted and ends the spin as a failure does.
                 _ = Task.Run(async () =>
                 {
                     await Task.Delay(2000);
@@ -161,7 +161,11 @@ namespace Project.App.Mobile.Pages.Roulette
                             linearDeg = 0;
                         }
                     }
-                });
+                }).ContinueWith(t =>
+                {
+                    App.DeviceHandler.Toast(t.Exception.InnerException.Message);
+                    linearDeg = 0;
+                }, TaskContinuationOptions.OnlyOnFaulted);
 
                 // Each pass resets the wheel to 0 and turns it once through 360 degrees at a
                 // linear pace. This repeats until the background task sets linearDeg to 0 or more,

@@ -57,8 +57,8 @@ namespace Project.App.Mobile.Pages.TicketDetail
             switch (propertyName)
             {
                 case nameof(this.BGUrl):
-                    // Runs off the UI thread; a later URL change starts another download, and
-                    // whichever finishes last sets the buffer.
+                    // Runs off the UI thread; a later URL change starts another download, and only
+                    // the download of the current URL sets the buffer.
                     Task.Run(this.DownloadBGImage);
                     return;
                 case nameof(this.BGRawBuffer):
@@ -80,10 +80,13 @@ namespace Project.App.Mobile.Pages.TicketDetail
 
             var density = (float)DeviceDisplay.MainDisplayInfo.Density;
 
-            using (SKBitmap bitmap = SKBitmap.Decode(this.BGRawBuffer))
+            using (SKBitmap bitmap = SKBitmap.Decode(new MemoryStream(this.BGRawBuffer)))
             using (SKBitmap resizedBitmap = new SKBitmap(e.Info.Width, e.Info.Height))
             using (SKCanvas resizedBitmapCanvas = new SKCanvas(resizedBitmap))
             {
+                // Bytes that are not a picture decode to nothing, and nothing is drawn for them.
+                if (bitmap == null) return;
+
                 using (var resizeBitmapPaint = new SKPaint())
                 {
                     resizeBitmapPaint.IsAntialias = true;
@@ -116,26 +119,27 @@ namespace Project.App.Mobile.Pages.TicketDetail
         /// </summary>
         private async Task DownloadBGImage()
         {
+            var url = this.BGUrl;
             try
             {
                 // Throwing here sends a missing URL down the same path as a failed request.
-                if (string.IsNullOrWhiteSpace(this.BGUrl)) throw new Exception();
+                if (string.IsNullOrWhiteSpace(url)) throw new Exception();
 
                 using (HttpClient httpClient = new HttpClient())
                 using (MemoryStream memoryStream = new MemoryStream())
+                using (var stream = await httpClient.GetStreamAsync(url))
                 {
-                    var stream = await httpClient.GetStreamAsync(this.BGUrl);
-
                     // Copies the whole response into memory so the bytes can be decoded again on
                     // each paint.
                     await stream.CopyToAsync(memoryStream);
 
-                    this.BGRawBuffer = memoryStream.ToArray();
+                    var buffer = memoryStream.ToArray();
+                    MainThread.BeginInvokeOnMainThread(() => { if (url == this.BGUrl) this.BGRawBuffer = buffer; });
                 }
             }
             catch (Exception)
             {
-                this.BGRawBuffer = null;
+                MainThread.BeginInvokeOnMainThread(() => { if (url == this.BGUrl) this.BGRawBuffer = null; });
             }
         }
     }

@@ -284,14 +284,17 @@ namespace Project.App.Mobile.Pages.TicketDetail
                     });
                     // The count is adjusted only when the server reports success, and it follows
                     // the server's returned state. A like adds one and an unlike subtracts one,
-                    // without reloading the ticket.
+                    // without reloading the ticket; the bound values change on the UI thread.
                     if (returnValue.Status)
                     {
-                        dataContext.IsLikeTicket = returnValue.IsLike;
-                        if (returnValue.IsLike)
-                            dataContext.Ticket.LikeCount++;
-                        else
-                            dataContext.Ticket.LikeCount--;
+                        MainThread.BeginInvokeOnMainThread(() =>
+                        {
+                            dataContext.IsLikeTicket = returnValue.IsLike;
+                            if (returnValue.IsLike)
+                                dataContext.Ticket.LikeCount++;
+                            else
+                                dataContext.Ticket.LikeCount--;
+                        });
                     }
                     else
                         (App.DeviceHandler).Toast(returnValue.Message);

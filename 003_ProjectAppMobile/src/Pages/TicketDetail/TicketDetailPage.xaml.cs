@@ -68,21 +68,25 @@ namespace Project.App.Mobile.Pages.TicketDetail
 
         /// <summary>
         /// Runs on a timer thread once a second. It counts ApplyTime down to zero, then clears it
-        /// and releases the timer, which ends the retry wait.
+        /// and releases the timer, which ends the retry wait. A tick queued after the countdown
+        /// ended finds nothing to count.
         /// </summary>
         void Timer_Elapsed(object sender, ElapsedEventArgs e)
         {
-            if (this.PageData.ApplyTime.Value.TotalSeconds <= 0)
+            var applyTime = this.PageData.ApplyTime;
+            if (applyTime == null) return;
+
+            if (applyTime.Value.TotalSeconds <= 0)
             {
-                this.Timer.Stop();
-                this.Timer.Dispose();
-                this.Timer = null;
+                ((Timer)sender).Stop();
+                ((Timer)sender).Dispose();
+                if (this.Timer == sender) this.Timer = null;
 
                 this.PageData.ApplyTime = null;
             }
             else
             {
-                this.PageData.ApplyTime = this.PageData.ApplyTime.Value.Add(TimeSpan.FromSeconds(-1));
+                this.PageData.ApplyTime = applyTime.Value.Add(TimeSpan.FromSeconds(-1));
             }
         }
 
@@ -130,12 +134,19 @@ namespace Project.App.Mobile.Pages.TicketDetail
         }
 
         /// <summary>
-        /// Goes to the root page without releasing the countdown timer, which keeps running.
+        /// Goes to the root page and releases the countdown timer, as the back button does.
         /// </summary>
         private void HomeButton_Clicked(object sender, EventArgs e)
         {
             this.Navigation.PopToRootAsync();
             this.PageClosed?.Invoke(PageData.IsLikeTicket, PageData.Ticket.Id);
+
+            if (this.Timer != null)
+            {
+                this.Timer.Stop();
+                this.Timer.Dispose();
+                this.Timer = null;
+            }
         }
 
         private void ScrollView_Scrolled(object sender, ScrolledEventArgs e)
@@ -182,6 +193,7 @@ namespace Project.App.Mobile.Pages.TicketDetail
                         }
                         catch (Exception ex)
                         {
+                            App.DeviceHandler.Toast(ex.Message);
                         }
                     }
                     else
