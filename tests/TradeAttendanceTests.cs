@@ -51,9 +51,9 @@ namespace Project.Tests
             Assert.DoesNotContain(h.Device.Outputs, x => x.StartsWith("error"));
         }
 
-        // Trade create: the camera refused while storage is denied, then a turned camera photo (resized
-        // and turned upright by the head) and a gallery photo, the latter removed; the new trade shows
-        // in the sell tab with its thumbnail.
+        // Trade create: the camera refused while storage is denied, a camera file that is no picture
+        // adds none, then a turned camera photo (resized and turned upright by the head) and a gallery
+        // photo, the latter removed; the new trade shows in the sell tab with its thumbnail.
         [Fact]
         public async Task TradeCreate_PhotosFromCameraAndGallery()
         {
@@ -68,6 +68,9 @@ namespace Project.Tests
             await h.Tap("trade_pic.png");
             await h.Screen("actionsheet");
             h.Device.Answer("카메라");
+            var notPicture = Path.Combine(h.DataDir, "note.jpg");
+            File.WriteAllText(notPicture, "사진 아님");
+            await AddPhoto(h, "카메라", notPicture, 0);
             await AddPhoto(h, "카메라", Jpeg(h.DataDir, 1000, 600, true), 1);
             await AddPhoto(h, "갤러리", Jpeg(h.DataDir, 300, 200), 2);
             Tap(h, @"\[(\d+)\] image \(picture\)");

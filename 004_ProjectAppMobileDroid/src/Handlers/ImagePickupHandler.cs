@@ -134,6 +134,12 @@ namespace Project.App.Mobile.Droid.Handlers
                     using (var outputStream = new System.IO.MemoryStream())
                     using (var inputBitmap = SKBitmap.Decode(inputStream))
                     {
+                        // A photo the decoder cannot read gives none, and its temp file goes.
+                        if (inputBitmap == null)
+                        {
+                            pictureFile.Delete();
+                            return null;
+                        }
                         // Scales so the longer side is at most 800 pixels; e.g. 4000x3000 gives
                         // 0.2 and an output of 800x600.
                         float resizePercent = 1.0f;
