@@ -64,13 +64,13 @@ namespace Com.Obnenix.Auth {
 		}
 
 		[Register ("onAccessTokenFailure", "(Lcom/obnenix/network/ErrorResult;)V", "GetOnAccessTokenFailure_Lcom_obnenix_network_ErrorResult_Handler")]
-		public abstract void OnAccessTokenFailure (global::Com.Obnenix.Network.ErrorResult p0);
+		public abstract void OnAccessTokenFailure (global::Com.Obnenix.Network.ErrorResult errorResult);
 
 		[Register ("onAccessTokenReceived", "(Lcom/obnenix/auth/authorization/accesstoken/AccessToken;)V", "GetOnAccessTokenReceived_Lcom_obnenix_auth_authorization_accesstoken_AccessToken_Handler")]
-		public abstract void OnAccessTokenReceived (global::Com.Obnenix.Auth.Authorization.Accesstoken.IAccessToken p0);
+		public abstract void OnAccessTokenReceived (global::Com.Obnenix.Auth.Authorization.Accesstoken.IAccessToken accessToken);
 
 		[Register ("onSuccess", "(Ljava/lang/Object;)V", "GetOnSuccess_Ljava_lang_Object_Handler")]
-		public abstract void OnSuccess (global::Java.Lang.Object p0);
+		public abstract void OnSuccess (global::Java.Lang.Object result);
 
 	}
 }

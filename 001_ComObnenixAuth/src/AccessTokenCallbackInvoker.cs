@@ -29,24 +29,24 @@ namespace Com.Obnenix.Auth {
 		}
 
 		[Register ("onAccessTokenFailure", "(Lcom/obnenix/network/ErrorResult;)V", "GetOnAccessTokenFailure_Lcom_obnenix_network_ErrorResult_Handler")]
-		public unsafe override void OnAccessTokenFailure (global::Com.Obnenix.Network.ErrorResult p0)
+		public unsafe override void OnAccessTokenFailure (global::Com.Obnenix.Network.ErrorResult errorResult)
 		{
 			const string __id = "onAccessTokenFailure.(Lcom/obnenix/network/ErrorResult;)V";
 			// The single argument slot lives on the stack for this call only. A null argument is
 			// sent as a null JNI reference.
 			JniArgumentValue* __args = stackalloc JniArgumentValue [1];
-			__args [0] = new JniArgumentValue ((p0 == null) ? IntPtr.Zero : ((global::Java.Lang.Object) p0).Handle);
+			__args [0] = new JniArgumentValue ((errorResult == null) ? IntPtr.Zero : ((global::Java.Lang.Object) errorResult).Handle);
 			// Abstract dispatch, so the call runs the native object's own implementation of the
 			// method.
 			_members.InstanceMethods.InvokeAbstractVoidMethod (__id, this, __args);
 		}
 
 		[Register ("onAccessTokenReceived", "(Lcom/obnenix/auth/authorization/accesstoken/AccessToken;)V", "GetOnAccessTokenReceived_Lcom_obnenix_auth_authorization_accesstoken_AccessToken_Handler")]
-		public unsafe override void OnAccessTokenReceived (global::Com.Obnenix.Auth.Authorization.Accesstoken.IAccessToken p0)
+		public unsafe override void OnAccessTokenReceived (global::Com.Obnenix.Auth.Authorization.Accesstoken.IAccessToken accessToken)
 		{
 			const string __id = "onAccessTokenReceived.(Lcom/obnenix/auth/authorization/accesstoken/AccessToken;)V";
 			JniArgumentValue* __args = stackalloc JniArgumentValue [1];
-			__args [0] = new JniArgumentValue ((p0 == null) ? IntPtr.Zero : ((global::Java.Lang.Object) p0).Handle);
+			__args [0] = new JniArgumentValue ((accessToken == null) ? IntPtr.Zero : ((global::Java.Lang.Object) accessToken).Handle);
 			_members.InstanceMethods.InvokeAbstractVoidMethod (__id, this, __args);
 		}
 
@@ -55,11 +55,11 @@ namespace Com.Obnenix.Auth {
 		/// and its own ID.
 		/// </summary>
 		[Register ("onSuccess", "(Ljava/lang/Object;)V", "GetOnSuccess_Ljava_lang_Object_Handler")]
-		public unsafe override void OnSuccess (global::Java.Lang.Object p0)
+		public unsafe override void OnSuccess (global::Java.Lang.Object result)
 		{
 			const string __id = "onSuccess.(Ljava/lang/Object;)V";
 			JniArgumentValue* __args = stackalloc JniArgumentValue [1];
-			__args [0] = new JniArgumentValue ((p0 == null) ? IntPtr.Zero : ((global::Java.Lang.Object) p0).Handle);
+			__args [0] = new JniArgumentValue ((result == null) ? IntPtr.Zero : ((global::Java.Lang.Object) result).Handle);
 			_members.InstanceMethods.InvokeAbstractVoidMethod (__id, this, __args);
 		}
 

@@ -12,7 +12,7 @@ namespace Com.Obnenix.Auth.Network
 
 		// Metadata.xml XPath method reference: path="/api/package[@name='com.obnenix.auth.network']/interface[@name='ApiErrorHandlingService']/method[@name='shouldRetryWithApiError' and count(parameter)=1 and parameter[1][@type='com.obnenix.network.response.ApiResponseStatusError']]"
 		[Register ("shouldRetryWithApiError", "(Lcom/obnenix/network/response/ApiResponseStatusError;)Z", "GetShouldRetryWithApiError_Lcom_obnenix_network_response_ApiResponseStatusError_Handler:Com.Obnenix.Auth.Network.IApiErrorHandlingServiceInvoker, Com.Obnenix.Sdk.Auth")]
-		bool ShouldRetryWithApiError (global::Com.Obnenix.Network.Response.ApiResponseStatusError? p0);
+		bool ShouldRetryWithApiError (global::Com.Obnenix.Network.Response.ApiResponseStatusError? apiError);
 
 	}
 }
