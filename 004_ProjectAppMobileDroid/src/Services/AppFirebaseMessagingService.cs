@@ -97,7 +97,7 @@ namespace Project.App.Mobile.Droid.Services
             
             // The channel id comes from a string resource; on newer Android versions a
             // notification whose channel was never created is not shown.
-            var notificationBuilder = new NotificationCompat.Builder(this, Resources.GetString(2131623975))
+            var notificationBuilder = new NotificationCompat.Builder(this, Resources.GetString(Resource.String.notification_channel_id))
                 .SetContentIntent(pendingIntent)
                 .SetContentTitle(title)
                 .SetContentText(body)
