@@ -52,15 +52,15 @@ namespace Project.App.Mobile.Droid.Services
             Settings.PushToken = token;
         }
 
-        public void ShowNotification(RemoteMessage notification)
+        public void ShowNotification(RemoteMessage message)
         {
             // Each of title, content and image is taken from the data payload by key; a missing
             // key yields null, and null title or text leaves that line empty.
-            var title = (from x in notification.Data where x.Key.Equals("title") select x.Value).FirstOrDefault();
+            var title = (from x in message.Data where x.Key.Equals("title") select x.Value).FirstOrDefault();
             
-            var body = (from x in notification.Data where x.Key.Equals("content") select x.Value).FirstOrDefault();
+            var body = (from x in message.Data where x.Key.Equals("content") select x.Value).FirstOrDefault();
 
-            var image = (from x in notification.Data where x.Key.Equals("image") select x.Value).FirstOrDefault();
+            var image = (from x in message.Data where x.Key.Equals("image") select x.Value).FirstOrDefault();
 
             byte[] bytes = null;
 
@@ -113,9 +113,7 @@ namespace Project.App.Mobile.Droid.Services
                 notificationBuilder.SetLargeIcon(bitmap);
             }
 
-            var compatManager = NotificationManagerCompat.From(this);
-            
-            compatManager.Notify(2074, notificationBuilder.Build());
+            NotificationManagerCompat.From(this).Notify(2074, notificationBuilder.Build());
         }
     }
 }
