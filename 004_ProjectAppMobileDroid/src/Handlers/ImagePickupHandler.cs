@@ -52,9 +52,8 @@ namespace Project.App.Mobile.Droid.Handlers
         {
             if(requestCode == GetGallaryPictureRequestCode)
             {
-                // -1 is the value of Result.Ok; a cancelled pick or missing intent completes the
-                // task with null.
-                if((int)resultCode == -1 && intent != null)
+                // A cancelled pick or missing intent completes the task with null.
+                if(resultCode == global::Android.App.Result.Ok && intent != null)
                 {
                     var uri = intent.Data;
                     var stream = global::Android.App.Application.Context.ContentResolver.OpenInputStream(uri);
@@ -68,7 +67,7 @@ namespace Project.App.Mobile.Droid.Handlers
 
             if (requestCode == GetCameraPictureRequestCode)
             {
-                if ((int)resultCode == -1)
+                if (resultCode == global::Android.App.Result.Ok)
                     PickCameraImageTaskCompletionSource.SetResult(true);
                 else
                     PickCameraImageTaskCompletionSource.SetResult(false);
@@ -79,7 +78,7 @@ namespace Project.App.Mobile.Droid.Handlers
         {
             // Runtime permission checks only apply from API 23 on; older versions grant them at
             // install.
-            if ((int)Build.VERSION.SdkInt >= 23)
+            if (Build.VERSION.SdkInt >= global::Android.OS.BuildVersionCodes.M)
             {
                 var cameraPermission = ContextCompat.CheckSelfPermission(MainActivity.Instance, Manifest.Permission.Camera);
                 var writePermission = ContextCompat.CheckSelfPermission(MainActivity.Instance, Manifest.Permission.WriteExternalStorage);
