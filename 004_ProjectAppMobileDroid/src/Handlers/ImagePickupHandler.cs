@@ -121,8 +121,8 @@ namespace Project.App.Mobile.Droid.Handlers
             {
                 MainActivity.Instance.StartActivityForResult(takePictureIntent, GetCameraPictureRequestCode);
                 PickCameraImageTaskCompletionSource = new TaskCompletionSource<bool>();
-                var handle = await PickCameraImageTaskCompletionSource.Task;
-                if (handle)
+                var pictureTaken = await PickCameraImageTaskCompletionSource.Task;
+                if (pictureTaken)
                 {
                     var exif = new ExifInterface(picturePath);
                     // Defaults to 1 (normal) when the tag is missing, so the image is drawn
