@@ -48,7 +48,7 @@ namespace Project.App.Mobile.Droid.Renderers
             
                 fragment = YouTubePlayerFragment.NewInstance();
             
-                ((Activity) MainActivity.Instance).FragmentManager.BeginTransaction().Add(Control.Id, fragment, "YouTube Player").Commit();
+                MainActivity.Instance.FragmentManager.BeginTransaction().Add(Control.Id, fragment, "YouTube Player").Commit();
                 
                 // The source is passed to the player as the video id.
                 fragment.Initialize("YOUR_YOUTUBE_API_KEY", new YouTubePlayerOnInitializedListener(video.Source));
@@ -68,7 +68,7 @@ namespace Project.App.Mobile.Droid.Renderers
             if (fragment == null)
                 return;
 
-            ((Activity) MainActivity.Instance).FragmentManager.BeginTransaction().Remove(fragment).CommitAllowingStateLoss();
+            MainActivity.Instance.FragmentManager.BeginTransaction().Remove(fragment).CommitAllowingStateLoss();
             fragment = null;
         }
 
