@@ -28,8 +28,7 @@ namespace Project.App.Mobile.Droid.Handlers
             // Blank or whitespace-only messages show nothing.
             if (!string.IsNullOrWhiteSpace(message))
             {
-                Toast toast = global::Android.Widget.Toast.MakeText(MainActivity.Instance, message, ToastLength.Short);
-                toast.Show();
+                global::Android.Widget.Toast.MakeText(MainActivity.Instance, message, ToastLength.Short).Show();
             }
         }
 
