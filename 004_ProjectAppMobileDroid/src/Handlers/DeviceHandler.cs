@@ -85,16 +85,16 @@ namespace Project.App.Mobile.Droid.Handlers
 
             // This waits until the Facebook profile request completes, which waits for a current
             // profile while signed in.
-            var faceBookProfile = await FacebookHandler.Instance.GetUserProfile();
-            if (faceBookProfile != null)
+            var facebookProfile = await FacebookHandler.Instance.GetUserProfile();
+            if (facebookProfile != null)
             {
                 return new Models.FacebookUserProfile
                 {
-                    Id = faceBookProfile.Id.ToString(),
-                    Email = faceBookProfile.Email,
-                    Nickname = faceBookProfile.Name,
-                    ProfilePictureUrl = faceBookProfile.PictureUrl,
-                    Thumbnail = faceBookProfile.PictureUrl,
+                    Id = facebookProfile.Id.ToString(),
+                    Email = facebookProfile.Email,
+                    Nickname = facebookProfile.Name,
+                    ProfilePictureUrl = facebookProfile.PictureUrl,
+                    Thumbnail = facebookProfile.PictureUrl,
                 };
             }
 
