@@ -95,7 +95,7 @@ namespace Project.App.Mobile.Droid.Modules.Obnenix
 
             MeV2ResponseCallback = new ObnenixSDKMeV2ResponseCallback();
             MeV2ResponseCallback.Success += MeV2ResponseCallback_Success;
-            MeV2ResponseCallback.SessionClosed += MeV2ResponseCallback_SessionClosed; ;
+            MeV2ResponseCallback.SessionClosed += MeV2ResponseCallback_SessionClosed;
             MeV2ResponseCallback.Failure += MeV2ResponseCallback_SessionClosed;
 
             // The session callback drives every login; once it is removed in Dispose, logins never
