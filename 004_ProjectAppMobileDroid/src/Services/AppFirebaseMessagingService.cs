@@ -52,15 +52,15 @@ namespace Project.App.Mobile.Droid.Services
             Settings.PushToken = token;
         }
 
-        public void ShowNotification(RemoteMessage notification)
+        public void ShowNotification(RemoteMessage message)
         {
             // Each of title, content and image is taken from the data payload by key; a missing
             // key yields null, and null title or text leaves that line empty.
-            var title = (from x in notification.Data where x.Key.Equals("title") select x.Value).FirstOrDefault();
+            var title = (from x in message.Data where x.Key.Equals("title") select x.Value).FirstOrDefault();
             
-            var body = (from x in notification.Data where x.Key.Equals("content") select x.Value).FirstOrDefault();
+            var body = (from x in message.Data where x.Key.Equals("content") select x.Value).FirstOrDefault();
 
-            var image = (from x in notification.Data where x.Key.Equals("image") select x.Value).FirstOrDefault();
+            var image = (from x in message.Data where x.Key.Equals("image") select x.Value).FirstOrDefault();
 
             byte[] bytes = null;
 
@@ -97,7 +97,7 @@ namespace Project.App.Mobile.Droid.Services
             
             // The channel id comes from a string resource; on newer Android versions a
             // notification whose channel was never created is not shown.
-            var notificationBuilder = new NotificationCompat.Builder(this, Resources.GetString(2131623975))
+            var notificationBuilder = new NotificationCompat.Builder(this, Resources.GetString(Resource.String.notification_channel_id))
                 .SetContentIntent(pendingIntent)
                 .SetContentTitle(title)
                 .SetContentText(body)
@@ -113,9 +113,7 @@ namespace Project.App.Mobile.Droid.Services
                 notificationBuilder.SetLargeIcon(bitmap);
             }
 
-            var compatManager = NotificationManagerCompat.From(this);
-            
-            compatManager.Notify(2074, notificationBuilder.Build());
+            NotificationManagerCompat.From(this).Notify(2074, notificationBuilder.Build());
         }
     }
 }
