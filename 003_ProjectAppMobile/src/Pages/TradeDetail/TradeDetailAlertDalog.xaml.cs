@@ -82,9 +82,7 @@ namespace Project.App.Mobile.Pages.TradeDetail
             // visible above it.
             await Task.Delay(500);
 
-            var s = sender as View;
-
-            await ctr_ScrollView.ScrollToAsync(s, ScrollToPosition.Start, true);
+            await ctr_ScrollView.ScrollToAsync(sender as View, ScrollToPosition.Start, true);
         }
 
         void Confirm_Tapped(object sender, EventArgs e)

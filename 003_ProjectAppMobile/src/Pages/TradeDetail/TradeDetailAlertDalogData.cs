@@ -71,8 +71,7 @@ namespace Project.App.Mobile.Pages.TradeDetail
             // The parameter names which radio button or control this binding feeds; each reason's
             // button gets the "on" image only when the bound value equals that reason, so exactly
             // one shows as selected.
-            var param = (string)parameter;
-            switch (param)
+            switch ((string)parameter)
             {
                 case "FraudSelected":
                     if ((AlertTypes)value == AlertTypes.Fraud)

@@ -23,7 +23,7 @@ namespace Project.App.Mobile.Pages.TradeDetail
             set { SetValue(PageDataProperty, value); }
         }
 
-        private int? ParentTradeCommendId { get; set; }
+        private int? ParentTradeCommentId { get; set; }
 
         public TradeDetailPage()
         {
@@ -129,7 +129,7 @@ namespace Project.App.Mobile.Pages.TradeDetail
             {
                 var item = (View)((DataTemplate)ctr_CommentsContainer.Resources["subItemTemplate"]).CreateContent(); item.BindingContext = commentItem;
 
-                var ctrParent = ctr_CommentsContainer.Children.Where(x =>
+                var ctrLastReply = ctr_CommentsContainer.Children.Where(x =>
                 {
                     if (x is StackLayout)
                     {
@@ -142,14 +142,14 @@ namespace Project.App.Mobile.Pages.TradeDetail
                     return false;
                 }).LastOrDefault();
 
-                if (ctrParent != null)
+                if (ctrLastReply != null)
                 {
-                    var idx = ctr_CommentsContainer.Children.IndexOf(ctrParent);
+                    var idx = ctr_CommentsContainer.Children.IndexOf(ctrLastReply);
                     ctr_CommentsContainer.Children.Insert(idx + 1, item);
                 }
                 else
                 {
-                    var _ctrParent = ctr_CommentsContainer.Children.Where(x =>
+                    var ctrParentComment = ctr_CommentsContainer.Children.Where(x =>
                     {
                         if (x is StackLayout)
                         {
@@ -161,8 +161,8 @@ namespace Project.App.Mobile.Pages.TradeDetail
 
                     // If no parent is found, IndexOf returns -1 and the reply is inserted at index
                     // 0, above the count header.
-                    var _idx = ctr_CommentsContainer.Children.IndexOf(_ctrParent);
-                    ctr_CommentsContainer.Children.Insert(_idx + 1, item);
+                    var parentIdx = ctr_CommentsContainer.Children.IndexOf(ctrParentComment);
+                    ctr_CommentsContainer.Children.Insert(parentIdx + 1, item);
                 }
 
                 if (isScroll)
@@ -278,7 +278,7 @@ namespace Project.App.Mobile.Pages.TradeDetail
                             ApiKey = Settings.ApiKey,
                             TradeId = PageData.Trade.Id,
                             Content = comment,
-                            ParentTrandCommentId = ParentTradeCommendId
+                            ParentTrandCommentId = ParentTradeCommentId
                         });
 
                         if (result.Status)
@@ -328,7 +328,7 @@ namespace Project.App.Mobile.Pages.TradeDetail
             // Replies are only one level deep: replying to a reply targets that reply's parent, so
             // the new comment joins the same group. The id stays set after posting, so later
             // comments go to the same parent until another reply link is tapped.
-            ParentTradeCommendId = commentItem.ParentTrandCommentId.HasValue ? commentItem.ParentTrandCommentId.Value : commentItem.Id;
+            ParentTradeCommentId = commentItem.ParentTrandCommentId.HasValue ? commentItem.ParentTrandCommentId.Value : commentItem.Id;
             // The draft is cleared and the placeholder names the member being answered, which
             // shows where the next comment will go.
             ctr_NewComment.Text = null;
