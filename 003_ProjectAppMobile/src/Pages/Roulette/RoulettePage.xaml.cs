@@ -109,7 +109,7 @@ namespace Project.App.Mobile.Pages.Roulette
                          });
                         if (result.Status)
                         {
-                            var getRandom = new Random();
+                            var random = new Random();
                             int align = 2;
 
                             App.AppData.MemberPoint = result.MemberPoint;
@@ -122,7 +122,7 @@ namespace Project.App.Mobile.Pages.Roulette
                                 case 1:
                                     // Points 1 and any other value each map to two sectors, so one
                                     // is picked at random.
-                                    if (getRandom.Next(0, 2) == 0)
+                                    if (random.Next(0, 2) == 0)
                                     {
                                         align = 4;
                                     }
@@ -138,7 +138,7 @@ namespace Project.App.Mobile.Pages.Roulette
                                     align = 3;
                                     break;
                                 default:
-                                    if (getRandom.Next(0, 2) == 0)
+                                    if (random.Next(0, 2) == 0)
                                     {
                                         align = 2;
                                     }
