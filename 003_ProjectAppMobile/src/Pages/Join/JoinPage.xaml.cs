@@ -9,9 +9,11 @@ using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Essentials;
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 
 namespace Project.App.Mobile.Pages.Join
 {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class JoinPage : BasePage
     {
         #region 바인딩
