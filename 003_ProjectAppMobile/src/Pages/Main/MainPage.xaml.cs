@@ -38,7 +38,7 @@ namespace Project.App.Mobile.Pages.Main
 
             InitializeComponent();
 
-            // [설명] 티켓 행과 광고 배너 템플릿은 코드로 만듭니다 (MainPage.2.xaml.cs).
+            // [설명] 티켓 행과 광고 배너 템플릿은 코드로 만듭니다 (MainPage.Templates.cs).
             var selector = (MainPageTemplateSelector)this.Resources["selector"];
             selector.ItemTemplate = new DataTemplate(new fn { root = this }.LoadDataTemplate);
             this.ctr_ListView.HeaderTemplate = selector.ADTemplate = new DataTemplate(new CarouselAdvertisementTemplate { root = this }.LoadDataTemplate);
