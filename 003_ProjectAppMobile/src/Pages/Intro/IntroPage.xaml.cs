@@ -46,14 +46,14 @@ namespace Project.App.Mobile.Pages.Intro
 
             App.DeviceHandler.OAuthLogout();
 
-            ShowLoginPannel();
+            ShowLoginPanel();
         }
 
-        private void ShowLoginPannel() {
+        private void ShowLoginPanel() {
 
             if(!MainThread.IsMainThread) {
 
-                MainThread.BeginInvokeOnMainThread(ShowLoginPannel);
+                MainThread.BeginInvokeOnMainThread(ShowLoginPanel);
 
                 return;
             }

@@ -12,7 +12,7 @@ namespace Project.App.Mobile.Pages.Main
 {
     public partial class MainPage : BasePage
     {
-        private sealed partial class fn
+        private sealed partial class TicketItemTemplate
         {
             internal object[] parentValues;
             internal MainPage root;

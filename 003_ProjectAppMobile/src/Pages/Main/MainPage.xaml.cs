@@ -40,7 +40,7 @@ namespace Project.App.Mobile.Pages.Main
 
             // [설명] 티켓 행과 광고 배너 템플릿은 코드로 만듭니다 (MainPage.Templates.cs).
             var selector = (MainPageTemplateSelector)this.Resources["selector"];
-            selector.ItemTemplate = new DataTemplate(new fn { root = this }.LoadDataTemplate);
+            selector.ItemTemplate = new DataTemplate(new TicketItemTemplate { root = this }.LoadDataTemplate);
             this.ctr_ListView.HeaderTemplate = selector.ADTemplate = new DataTemplate(new CarouselAdvertisementTemplate { root = this }.LoadDataTemplate);
 
             this.BindingContext = this.PageData = new MainPageData();

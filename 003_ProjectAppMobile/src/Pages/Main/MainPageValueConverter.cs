@@ -46,11 +46,11 @@ namespace Project.App.Mobile.Pages.Main
                 switch (key)
                 {
                     case "InfoText":
-                        var tiket = (Ticket)value;
+                        var ticket = (Ticket)value;
                         // Shows the larger of TempTicketCount and TicketCount, with thousands
                         // separators and a two-digit year. For example, counts of 1200 and 1150
                         // with a show date of 2024-03-05 give "1,200장 | 공연일 : 24.03.05".
-                        return string.Format("남은 티켓 수 : {0:#,##0}장 | 공연일 : {1:yy.MM.dd}", Math.Max(tiket.TempTicketCount, tiket.TicketCount), tiket.ShowTime);
+                        return string.Format("남은 티켓 수 : {0:#,##0}장 | 공연일 : {1:yy.MM.dd}", Math.Max(ticket.TempTicketCount, ticket.TicketCount), ticket.ShowTime);
                     // Returns 1 or 0 rather than a bool, so the bound target must accept a number,
                     // such as opacity. The value must be a boxed int or the cast throws.
                     case "IsMenu0Active":
