@@ -279,7 +279,7 @@ namespace Project.App.Mobile.Pages.Main
             // height are laid out again.
             if (Device.RuntimePlatform == Device.Android)
             {
-                ((sender as ViewCell) as Cell)?.ForceUpdateSize();
+                (sender as ViewCell)?.ForceUpdateSize();
             }
         }
 

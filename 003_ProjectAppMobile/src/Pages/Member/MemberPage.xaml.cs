@@ -42,13 +42,10 @@ namespace Project.App.Mobile.Pages.Member
             // 회원 정보 조회
             using (Handlers.ServerHandler server = new Handlers.ServerHandler())
             {
-                // 인증키
-                string key = Settings.ApiKey;
-
                 // 회원 정보 조회
                 var result = await server.GetAsync<ResultGetMember>("/api/Member/GetMember", new
                 {
-                    Key = key,
+                    Key = Settings.ApiKey,
                 });
 
                 // 실패 시

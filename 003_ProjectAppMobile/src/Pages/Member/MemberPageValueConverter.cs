@@ -37,27 +37,22 @@ namespace Project.App.Mobile.Pages.Member
                         return Color.FromHex("#d7d7d7");
 
                 case "IsVisibleNickname":
-                    var type = (AccountTypes)value;
                     // Nickname and password visibility are opposite tests on the same account
                     // type, so exactly one side shows.
-                    return type != AccountTypes.TicketWings;
+                    return (AccountTypes)value != AccountTypes.TicketWings;
 
                 case "IsVisibleNicknameRev":
-                    var type2 = (AccountTypes)value;
-                    return type2 == AccountTypes.TicketWings;
+                    return (AccountTypes)value == AccountTypes.TicketWings;
 
                 case "IsVisiblePassword":
-                    var type3 = (AccountTypes)value;
-                    return type3 == AccountTypes.TicketWings;
+                    return (AccountTypes)value == AccountTypes.TicketWings;
 
                 case "IsMale":
-                    var type4 = (GenderTypes)value;
                     // Returns hex strings rather than Color values, unlike the menu cases.
-                    return type4 == GenderTypes.Male ? "#01dad1" : "#c4c9cd";
+                    return (GenderTypes)value == GenderTypes.Male ? "#01dad1" : "#c4c9cd";
 
                 case "IsFemale":
-                    var type5 = (GenderTypes)value;
-                    return type5 == GenderTypes.Female ? "#01dad1" : "#c4c9cd";
+                    return (GenderTypes)value == GenderTypes.Female ? "#01dad1" : "#c4c9cd";
             }
             return value;
         }

@@ -56,7 +56,6 @@ namespace Project.App.Mobile.Pages.MyTicket
 						PageData.IsLikeTicket = res.data.IsLikeTicket;
 						PageData.Ticket = res.data.Ticket;
 						PageData.TicketData = res.data.TicketData;
-                        PageData.TicketData = res.data.TicketData;
 						// The background image is the first ticket image; with no images the
 						// previous background stays.
 						if(res.data.Ticket.TicketImages.Count > 0)
